@@ -49,7 +49,7 @@ public class SaveManager : BinarySerializer{
 	}
 	void InstantiateBuilds(string objectName, Vector3 objectPosition, Vector3 objectRotation){
 		// The block name must match a prefab under Resources/Prefabs.
-		Instantiate (Resources.Load ("Prefabs/" + objectName), objectPosition, Quaternion.Euler (objectRotation));
+		Instantiate (Resources.Load ("Prefabs/" + objectName), objectPosition, Quaternion.Euler (objectRotation)).name += "|" + objectPosition.x + "|" + objectPosition.y + "|" + objectPosition.z;
 	}
 	public void DeleteBlockButton()
 	{

@@ -1,0 +1,72 @@
+// Stand-in for the ad and billing SDK the game called on the device. Every rewarded ad counts as
+// watched, and the answer comes on a later frame, as the SDK's own message does after its ad.
+// Billing always answers unpaid: nothing is ever bought here.
+using System.Collections;
+using UnityEngine;
+
+public class SDKManager : MonoBehaviour
+{
+	public static SDKManager _instance;
+
+	/// <summary>
+	/// What the SDK reports of the ads and purchases; 0 here, so no ad is preloaded.
+	/// </summary>
+	public int AdsNum = 0;
+	public bool IsBuy = false;
+	/// <summary>
+	/// The purchase to reissue; "-1" means none.
+	/// </summary>
+	public string BuChangNum = "-1";
+
+	void Awake ()
+	{
+		_instance = this;
+	}
+
+	public void SetJudgmentNumberAds (string key)
+	{
+		print ("SDK: menu ad asked for key " + key);
+	}
+
+	public void PreLoadVideo ()
+	{
+		print ("SDK: preload video asked");
+	}
+
+	/// <summary>
+	/// A rewarded ad: watched, then "TRUE" goes to GetAdsClickCallBack on the GameController.
+	/// </summary>
+	public void SetJudgmentAds ()
+	{
+		StartCoroutine (Answer ("GameController", "GetAdsClickCallBack", "TRUE"));
+	}
+
+	/// <summary>
+	/// A rewarded ad played at once; for 1 (the revive) the answer goes to the Player's
+	/// AdsSecondLifeClickCallback.
+	/// </summary>
+	public void DirectCallAds (int num)
+	{
+		if (num == 1) {
+			StartCoroutine (Answer ("Player", "AdsSecondLifeClickCallback", "TRUE"));
+		} else {
+			StartCoroutine (Answer ("GameController", "GetAdsClickCallBack", "TRUE"));
+		}
+	}
+
+	/// <summary>
+	/// Billing for pack 11, 12 or 13: answers unpaid ("FALSE"), so nothing is granted.
+	/// </summary>
+	public void JiFeiMoneyAds (int num)
+	{
+		print ("SDK: purchase " + num + " not paid");
+		StartCoroutine (Answer ("GameController", "GetAdsClickCallBack", "FALSE"));
+	}
+
+	IEnumerator Answer (string target, string method, string answer)
+	{
+		yield return null;
+		GameObject go = target == "Player" ? GameObject.FindGameObjectWithTag ("Player") : GameObject.Find (target);
+		go.SendMessage (method, answer);
+	}
+}

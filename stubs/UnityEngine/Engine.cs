@@ -1,0 +1,324 @@
+// Part of a plain stand-in for the Unity engine, written from what the scripts call.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// The host-facing side of the stand-in: no game script calls it; the example and the tests
+    /// do. It builds scenes, keeps prefabs and resources, runs frames, and delivers the
+    /// application messages and the player's pointer and drag events.
+    /// </summary>
+    public static class Engine
+    {
+        // ---- Log ----
+
+        static TextWriter log;
+
+        /// <summary>Where Debug.Log, print and exceptions in scripts are written (default Console.Out).</summary>
+        public static TextWriter Log
+        {
+            get { return log ?? Console.Out; }
+            set { log = value; }
+        }
+
+        internal static void WriteLog(string line) { Log.WriteLine(line); }
+
+        // ---- Prefs ----
+
+        static string prefsPath;
+
+        /// <summary>
+        /// The file PlayerPrefs is kept in. Default: the RAFT_PREFS environment variable, else
+        /// "prefs.txt" in the working folder. Setting it drops the prefs in memory and reads that file.
+        /// </summary>
+        public static string PrefsPath
+        {
+            get
+            {
+                if (prefsPath == null)
+                {
+                    var env = Environment.GetEnvironmentVariable("RAFT_PREFS");
+                    prefsPath = string.IsNullOrEmpty(env) ? "prefs.txt" : env;
+                }
+                return prefsPath;
+            }
+            set
+            {
+                prefsPath = value;
+                PlayerPrefs.Reload();
+            }
+        }
+
+        /// <summary>Every PlayerPrefs key with its value (int, float or string), in key order.</summary>
+        public static IEnumerable<KeyValuePair<string, object>> PrefsEntries
+        {
+            get { return PlayerPrefs.Entries(); }
+        }
+
+        // ---- Resources ----
+
+        static string resourcesFolder;
+
+        /// <summary>The folder text assets are read from (default: the program's folder + "/Resources").</summary>
+        public static string ResourcesFolder
+        {
+            get { return resourcesFolder ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
+            set { resourcesFolder = value; }
+        }
+
+        /// <summary>
+        /// Resources.Load(path) returns the asset (path without extension, e.g. "Prefabs/Floor").
+        /// A GameObject (or a component's object) registered here becomes a prefab if it is not one.
+        /// </summary>
+        public static void RegisterResource(string path, Object asset)
+        {
+            path = path.Replace('\\', '/').Trim('/');
+            if (asset is GameObject go && !go.isAsset) MakePrefab(go);
+            else if (asset is Component c && !c.gameObject.isAsset) MakePrefab(c.gameObject);
+            Resources.registered[path] = asset;
+        }
+
+        /// <summary>
+        /// go and its subtree become an asset: no messages, not found by Find*/FindObjectOfType,
+        /// survive LoadScene; Instantiate copies it into the scene. Objects parented under a prefab
+        /// later become part of it. Make prefabs inside the scene builder (loading mode) or make the
+        /// root a prefab before adding scripts to it, so that their Awake does not run in the scene.
+        /// </summary>
+        public static void MakePrefab(GameObject go)
+        {
+            if (!ReferenceEquals(go.transform.parent, null)) go.transform.SetParentSilently(null);
+            World.MarkAsset(go, true);
+        }
+
+        /// <summary>A new empty prefab root: scripts added to it do not Awake.</summary>
+        public static GameObject CreatePrefab(string name)
+        {
+            var go = new GameObject(name);
+            World.MarkAsset(go, true);
+            return go;
+        }
+
+        // ---- Scenes ----
+
+        static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
+        static int pendingScene = -1;
+        internal static int CurrentScene = -1;
+        internal static int SceneCount { get { return builders.Count; } }
+
+        /// <summary>SceneManager.LoadScene(index) builds the scene again through this.</summary>
+        public static void RegisterScene(int index, Action build) { builders[index] = build; }
+
+        /// <summary>True while a scene builder runs (AddComponent and Instantiate do not Awake).</summary>
+        public static bool IsLoading { get { return World.loading; } }
+
+        /// <summary>
+        /// Now: destroys every scene object (OnDisable/OnDestroy), runs the builder in loading mode,
+        /// then Awake + OnEnable for every active object's scripts in creation order. Start runs at
+        /// the next Step.
+        /// </summary>
+        public static void LoadScene(int index)
+        {
+            Action build;
+            if (!builders.TryGetValue(index, out build)) throw new ArgumentException("No scene registered with index " + index);
+            pendingScene = -1;
+            World.DestroyScene(true);
+            Coroutines.Clear();
+            Invokes.Clear();
+            Physics.Clear();
+            CurrentScene = index;
+            Time.levelLoadTime = Time.timeExact;
+            World.loading = true;
+            try
+            {
+                build();
+            }
+            finally
+            {
+                World.loading = false;
+            }
+            World.WakeAll();
+        }
+
+        internal static void RequestSceneLoad(int index)
+        {
+            if (!builders.ContainsKey(index)) { Debug.LogError("Scene with build index " + index + " couldn't be loaded: none registered."); return; }
+            pendingScene = index;
+        }
+
+        /// <summary>Root scene objects (not prefabs), in creation order.</summary>
+        public static IEnumerable<GameObject> SceneRoots
+        {
+            get
+            {
+                var list = new List<GameObject>();
+                foreach (var go in World.objects)
+                    if (!go.destroyed && !go.isAsset && ReferenceEquals(go.transform.parent, null)) list.Add(go);
+                return list;
+            }
+        }
+
+        /// <summary>"GameController/Inventory/...": a root by name (active or not), then Transform.Find for the rest; null if none.</summary>
+        public static GameObject FindPath(string path)
+        {
+            if (string.IsNullOrEmpty(path)) return null;
+            path = path.Trim('/');
+            int slash = path.IndexOf('/');
+            string rootName = slash < 0 ? path : path.Substring(0, slash);
+            foreach (var root in SceneRoots)
+            {
+                if (root.name != rootName) continue;
+                if (slash < 0) return root;
+                var t = root.transform.Find(path.Substring(slash + 1));
+                if (!ReferenceEquals(t, null)) return t.gameObject;
+            }
+            return null;
+        }
+
+        // ---- Frames ----
+
+        /// <summary>
+        /// One frame: Time.deltaTime = deltaTime * timeScale; pending Starts; Update; coroutines;
+        /// Invoke/InvokeRepeating; FixedUpdate and Rigidbody moves (when game time runs);
+        /// trigger/collision messages; LateUpdate; end-of-frame destroys; a scene load a script asked for.
+        /// </summary>
+        public static void Step(float deltaTime)
+        {
+            Time.BeginFrame(deltaTime);
+            World.RunStarts();
+            World.RunMessage("Update");
+            Coroutines.Run();
+            Invokes.Run();
+            if (Time.deltaTime > 0f) World.RunMessage("FixedUpdate");
+            Physics.Step(Time.deltaTime);
+            World.RunMessage("LateUpdate");
+            World.ProcessDestroys();
+            if (pendingScene >= 0) LoadScene(pendingScene);
+        }
+
+        /// <summary>Steps until that much unscaled time has gone.</summary>
+        public static void Run(float seconds, float deltaTime = 0.05f)
+        {
+            if (deltaTime <= 0f) throw new ArgumentException("deltaTime must be positive");
+            int frames = (int)Math.Ceiling(seconds / deltaTime - 1e-4);
+            for (int i = 0; i < frames; i++) Step(deltaTime);
+        }
+
+        // ---- Application messages ----
+
+        /// <summary>Sent to every enabled script of every active scene object, e.g. ("OnApplicationPause", true).</summary>
+        public static void SendApplicationMessage(string name, params object[] args)
+        {
+            if (name == "OnApplicationFocus" && args != null && args.Length > 0 && args[0] is bool focus) Application.isFocused = focus;
+            World.Broadcast(name, args);
+        }
+
+        /// <summary>OnApplicationQuit to all, then PlayerPrefs.Save().</summary>
+        public static void Quit()
+        {
+            SendApplicationMessage("OnApplicationQuit");
+            PlayerPrefs.Save();
+        }
+
+        // ---- Pointer and drag ----
+
+        static PointerEventData NewPointer(GameObject press, GameObject over)
+        {
+            var data = new PointerEventData(EventSystem.current)
+            {
+                pointerPress = press,
+                rawPointerPress = press,
+                pointerEnter = over,
+                pointerCurrentRaycast = new RaycastResult { gameObject = over },
+                pointerPressRaycast = new RaycastResult { gameObject = press },
+                eligibleForClick = true,
+                clickCount = 1,
+            };
+            return data;
+        }
+
+        static bool Usable(GameObject go, string what)
+        {
+            if (Object.IsNull(go)) { WriteLog(what + " ignored: no object"); return false; }
+            if (!go.activeInHierarchy || go.isAsset) { WriteLog(what + " ignored: " + go.name + " is not active in the scene"); return false; }
+            return true;
+        }
+
+        /// <summary>IPointerDownHandler on go (or the nearest ancestor that has one), incl. EventTrigger PointerDown entries.</summary>
+        public static void PointerDown(GameObject go)
+        {
+            if (!Usable(go, "PointerDown")) return;
+            ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(go, NewPointer(go, go), (h, d) => h.OnPointerDown((PointerEventData)d));
+        }
+
+        public static void PointerUp(GameObject go)
+        {
+            if (!Usable(go, "PointerUp")) return;
+            ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(go, NewPointer(go, go), (h, d) => h.OnPointerUp((PointerEventData)d));
+        }
+
+        /// <summary>IPointerClickHandler: EventTrigger PointerClick entries, Button.onClick if interactable, Toggle.</summary>
+        public static void PointerClick(GameObject go)
+        {
+            if (!Usable(go, "PointerClick")) return;
+            ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(go, NewPointer(go, go), (h, d) => h.OnPointerClick((PointerEventData)d));
+        }
+
+        /// <summary>
+        /// Drags item onto target: OnBeginDrag and OnDrag on item's handlers, OnDrop on target's
+        /// IDropHandler, OnEndDrag on item. PointerEventData.pointerDrag is the dragged object.
+        /// </summary>
+        public static void Drag(GameObject item, GameObject target)
+        {
+            if (!Usable(item, "Drag")) return;
+            var dragged = ExecuteEvents.GetEventHandler<IDragHandler>(item) ?? ExecuteEvents.GetEventHandler<IBeginDragHandler>(item) ?? item;
+            var data = NewPointer(item, target);
+            data.pointerDrag = dragged;
+            data.dragging = true;
+            data.eligibleForClick = false;
+            ExecuteEvents.Execute<IInitializePotentialDragHandler>(dragged, data, (h, d) => h.OnInitializePotentialDrag((PointerEventData)d));
+            ExecuteEvents.Execute<IBeginDragHandler>(dragged, data, (h, d) => h.OnBeginDrag((PointerEventData)d));
+            ExecuteEvents.Execute<IDragHandler>(dragged, data, (h, d) => h.OnDrag((PointerEventData)d));
+            if (!Object.IsNull(target) && target.activeInHierarchy)
+                ExecuteEvents.ExecuteHierarchy<IDropHandler>(target, data, (h, d) => h.OnDrop((PointerEventData)d));
+            data.dragging = false;
+            if (!Object.IsNull(dragged))
+                ExecuteEvents.Execute<IEndDragHandler>(dragged, data, (h, d) => h.OnEndDrag((PointerEventData)d));
+        }
+
+        // ---- Input and randomness ----
+
+        /// <summary>Input.GetAxis(name) returns this value until set again.</summary>
+        public static void SetAxis(string name, float value) { Input.axes[name] = value; }
+
+        /// <summary>Makes Random repeatable.</summary>
+        public static void Seed(int seed) { Random.InitState(seed); }
+
+        /// <summary>Names a layer for LayerMask.NameToLayer / GetMask.</summary>
+        public static void SetLayerName(int layer, string name) { LayerMask.names[layer] = name; }
+
+        // ---- Reset ----
+
+        /// <summary>
+        /// Drops everything without messages: scene objects, prefabs, resources, scene builders,
+        /// coroutines, pending invokes and destroys, axes; Time back to 0 and timeScale 1. The prefs
+        /// path (and the prefs in memory) stay.
+        /// </summary>
+        public static void Reset()
+        {
+            World.Clear();
+            Physics.Clear();
+            Resources.registered.Clear();
+            builders.Clear();
+            pendingScene = -1;
+            CurrentScene = -1;
+            Input.axes.Clear();
+            Time.Reset();
+            Application.isFocused = true;
+            Application.quitRequested = false;
+            EventSystem.current = null;
+        }
+    }
+}

@@ -1,0 +1,285 @@
+// Part of a plain stand-in for the Unity engine, written from what the scripts call.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+    /// <summary>
+    /// A thing in the scene: a name, a tag, a layer, an active flag, a Transform and its components.
+    /// </summary>
+    public sealed class GameObject : Object
+    {
+        static long nextSerial;
+
+        internal readonly long serial = nextSerial++;   // creation order
+        internal readonly List<Component> components = new List<Component>();
+        internal bool isAsset;                          // a prefab (Engine.MakePrefab): no messages, not found
+        bool active = true;
+        string objectTag = "Untagged";
+        readonly Transform ownTransform;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            ownTransform = new Transform();
+            World.Attach(this, ownTransform);
+            World.Register(this);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (var t in components) AddComponent(t);
+        }
+
+        public Transform transform { get { return ownTransform; } }
+        public GameObject gameObject { get { return this; } }
+
+        public string tag
+        {
+            get { return objectTag; }
+            set { objectTag = string.IsNullOrEmpty(value) ? "Untagged" : value; }
+        }
+
+        public bool CompareTag(string tag) { return objectTag == tag; }
+
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+
+        public bool activeSelf { get { return active; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (!active) return false;
+                var p = ownTransform.parent;
+                return ReferenceEquals(p, null) || p.gameObject.activeInHierarchy;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (active == value) return;
+            active = value;
+            World.SyncActivation(this);
+        }
+
+        internal void SetActiveSilently(bool value) { active = value; }
+
+        /// <summary>In the scene (not a prefab, not destroyed) and active in hierarchy: gets messages.</summary>
+        internal bool IsLive { get { return !destroyed && !isAsset && activeInHierarchy; } }
+
+        // ---- Components ----
+
+        public T GetComponent<T>()
+        {
+            foreach (var c in components)
+                if (c is T t && !c.destroyed) return t;
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in components)
+                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (var c in components)
+                if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+            return null;
+        }
+
+        public bool TryGetComponent<T>(out T component)
+        {
+            component = GetComponent<T>();
+            return component != null && !(component is Object o && IsNull(o));
+        }
+
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            GetComponents(list);
+            return list.ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            foreach (var c in components)
+                if (c is T t && !c.destroyed) results.Add(t);
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            var list = new List<Component>();
+            foreach (var c in components)
+                if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            if (!includeInactive && !activeInHierarchy) return default(T);
+            var own = GetComponent<T>();
+            if (own != null) return own;
+            foreach (var child in transform.ChildList())
+            {
+                var found = child.gameObject.GetComponentInChildren<T>(includeInactive);
+                if (found != null) return found;
+            }
+            return default(T);
+        }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive = false)
+        {
+            if (!includeInactive && !activeInHierarchy) return null;
+            var own = GetComponent(type);
+            if (own != null) return own;
+            foreach (var child in transform.ChildList())
+            {
+                var found = child.gameObject.GetComponentInChildren(type, includeInactive);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            CollectInChildren(list, includeInactive);
+            return list.ToArray();
+        }
+
+        void CollectInChildren<T>(List<T> list, bool includeInactive)
+        {
+            if (!includeInactive && !activeInHierarchy) return;
+            foreach (var c in components)
+                if (c is T t && !c.destroyed) list.Add(t);
+            foreach (var child in transform.ChildList())
+                child.gameObject.CollectInChildren(list, includeInactive);
+        }
+
+        public T GetComponentInParent<T>(bool includeInactive = false)
+        {
+            for (var t = transform; !ReferenceEquals(t, null); t = t.parent)
+            {
+                if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
+                var c = t.gameObject.GetComponent<T>();
+                if (c != null) return c;
+            }
+            return default(T);
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            for (var t = transform; !ReferenceEquals(t, null); t = t.parent)
+            {
+                if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
+                list.AddRange(t.gameObject.GetComponents<T>());
+            }
+            return list.ToArray();
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type type)
+        {
+            if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
+                throw new ArgumentException("AddComponent asking for invalid type " + type.Name);
+            if (type == typeof(Transform)) return transform;
+            // [RequireComponent] brings its components along first.
+            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    if (needed != null && GetComponent(needed) == null && !needed.IsAbstract) AddComponent(needed);
+            var c = (Component)Activator.CreateInstance(type, true);
+            World.Attach(this, c);
+            World.SyncComponent(c);
+            return c;
+        }
+
+        // ---- Messages ----
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+
+        /// <summary>Calls the method on every script of this object that has it (the most derived one).</summary>
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            if (activeInHierarchy && !destroyed)
+            {
+                foreach (var c in components.ToArray())
+                    if (c is MonoBehaviour mb && !mb.destroyed)
+                        received |= Messages.Send(mb, methodName, value, true);
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            for (var t = transform; !ReferenceEquals(t, null); t = t.parent)
+                t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+        }
+
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+            foreach (var child in transform.ChildList())
+                child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+        }
+
+        // ---- Find ----
+
+        /// <summary>An active scene object by name, or by path "Parent/Child" ("/Root/Child" from a root).</summary>
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            bool fromRoot = name.StartsWith("/");
+            var parts = name.Trim('/').Split('/');
+            foreach (var go in World.LiveObjects())
+            {
+                if (go.name != parts[parts.Length - 1]) continue;
+                var t = go.transform;
+                bool ok = true;
+                for (int i = parts.Length - 2; i >= 0 && ok; i--)
+                {
+                    t = t.parent;
+                    ok = !ReferenceEquals(t, null) && t.name == parts[i];
+                }
+                if (ok && fromRoot && !ReferenceEquals(t.parent, null)) ok = false;
+                if (ok) return go;
+            }
+            return null;
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (var go in World.LiveObjects())
+                if (go.CompareTag(tag)) return go;
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            var list = new List<GameObject>();
+            foreach (var go in World.LiveObjects())
+                if (go.CompareTag(tag)) list.Add(go);
+            return list.ToArray();
+        }
+    }
+}
