@@ -34,7 +34,6 @@ namespace Example
                     case "wait": return Wait(F(a, 1));
                     case "call": Need(a, 3); return Call(a[1], a[2], a.Skip(3).ToArray());
                     case "get": Need(a, 3); return Get(a[1], a[2]);
-                    case "set": Need(a, 4); return Set(a[1], a[2], string.Join(" ", a.Skip(3)));
                     case "down": Engine.PointerDown(Find(a, 1)); return "down " + a[1];
                     case "up": Engine.PointerUp(Find(a, 1)); return "up " + a[1];
                     case "click": Engine.PointerClick(Find(a, 1)); return "click " + a[1];
@@ -46,7 +45,7 @@ namespace Example
                     case "prefs": return Prefs();
                     case "messages": return Messages();
                     case "quit": return Quit();
-                    default: return "error: unknown command " + a[0] + " (wait call down up click drag move turn look show get set prefs messages quit)";
+                    default: return "error: unknown command " + a[0] + " (wait call down up click drag move turn look show get prefs messages quit)";
                 }
             }
             catch (CommandError e) { return "error: " + e.Message; }
@@ -199,30 +198,6 @@ namespace Example
                 }
             }
             throw new CommandError(type.Name + " has no field or property " + name);
-        }
-
-        /// <summary>"set PATH Component.member VALUE": a field or property, for what a test sets up.</summary>
-        static string Set(string path, string spec, string value)
-        {
-            var (target, type, name) = Resolve(path, spec);
-            for (var t = type; t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, All | BindingFlags.DeclaredOnly);
-                if (f != null)
-                {
-                    if (!f.IsStatic && target == null) throw new CommandError(spec + " is not static: name an object");
-                    f.SetValue(f.IsStatic ? null : target, Parse(value, f.FieldType));
-                    return Get(path, spec);
-                }
-                var p = t.GetProperty(name, All | BindingFlags.DeclaredOnly);
-                if (p != null && p.CanWrite && p.GetIndexParameters().Length == 0)
-                {
-                    if (!p.SetMethod.IsStatic && target == null) throw new CommandError(spec + " is not static: name an object");
-                    p.SetValue(p.SetMethod.IsStatic ? null : target, Parse(value, p.PropertyType));
-                    return Get(path, spec);
-                }
-            }
-            throw new CommandError(type.Name + " has no settable field or property " + name);
         }
 
         static object Parse(string s, System.Type t)

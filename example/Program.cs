@@ -10,7 +10,8 @@ namespace Example
         public static void Main()
         {
             Commands.Start();
-            System.Console.WriteLine("Raft: scene 0 loaded. Commands: wait, call, down, up, click, drag, move, turn, look, show, get, set, prefs, messages, quit.");
+            UnityEngine.Engine.Step(Commands.DeltaTime);
+            System.Console.WriteLine("Raft: scene 0 loaded. Commands: wait, call, down, up, click, drag, move, turn, look, show, get, prefs, messages, quit.");
             string line;
             while (!Commands.Quitted && (line = System.Console.ReadLine()) != null)
             {

@@ -3,12 +3,12 @@ using UnityEngine;
 public class PalmSpawner : MonoBehaviour {
 
 	/// <summary>
-	/// Spawns a tree only when there is no saved growth and fewer than two children. The 0.55
-	/// offset matches SpawnNewTree.
+	/// Spawns a tree when the stand has fewer than two children (no tree); a saved growth is
+	/// resumed by the tree itself. The 0.55 offset matches SpawnNewTree.
 	/// </summary>
 	private void Start() {
 		// 树不是荧光状态并且树的孩子数量小于两个
-		if (ProtectedPrefs.GetFloat("Tree" + transform.position) <= 0 && transform.childCount < 2) {
+		if (transform.childCount < 2) {
 			var go = Instantiate(Resources.Load("Prefabs/PalmTreeNew"), transform.position + new Vector3(0,0.55f,0), Quaternion.identity) as GameObject;
 			go.transform.SetParent(transform);
 		}

@@ -7,15 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Instantiate: copies a whole hierarchy (names, tag, layer, active state, local position,
-    /// rotation and scale) and every component, made with its constructor and field initializers,
-    /// then given the original's public and [SerializeField] fields (inherited ones too; private
-    /// fields without [SerializeField] keep their initializer). References to Objects inside the
-    /// copied hierarchy point at the copy, others are kept; arrays and lists are copied element by
-    /// element the same way; [Serializable] plain classes are copied deeply. The engine's own
-    /// components copy all their fields except those marked [NonSerialized].
-    /// </summary>
+    /// <summary>Instantiate: copies a hierarchy and its components' public and [SerializeField] fields (all fields of the engine's own), pointing references inside the copy at the copy.</summary>
     internal static class Cloner
     {
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

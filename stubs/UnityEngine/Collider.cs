@@ -7,29 +7,17 @@ namespace UnityEngine
     public class PhysicMaterial : Object
     {
         public float staticFriction = 0.6f;
-        public float dynamicFriction = 0.6f;
-        public float bounciness;
 
         public PhysicMaterial() { name = "Default"; }
-        public PhysicMaterial(string name) { this.name = name; }
     }
 
-    /// <summary>
-    /// A collider is an axis-aligned box: centred at the transform's world point of center, sized by
-    /// lossyScale ⊙ size (turned by the rotation and boxed again). Every shape is treated as a box.
-    /// </summary>
+    /// <summary>A collider is an axis-aligned box around the transform's point of center, sized by lossyScale ⊙ size; every shape is a box.</summary>
     public class Collider : Component
     {
         bool isEnabled = true;
         public bool isTrigger;
         public Vector3 center = Vector3.zero;
         PhysicMaterial physicMaterial;
-
-        public bool enabled
-        {
-            get { return isEnabled; }
-            set { isEnabled = value; }
-        }
 
         public PhysicMaterial material
         {
@@ -38,12 +26,6 @@ namespace UnityEngine
                 if (ReferenceEquals(physicMaterial, null)) physicMaterial = new PhysicMaterial();
                 return physicMaterial;
             }
-            set { physicMaterial = value; }
-        }
-
-        public PhysicMaterial sharedMaterial
-        {
-            get { return material; }
             set { physicMaterial = value; }
         }
 
@@ -86,48 +68,12 @@ namespace UnityEngine
 
         /// <summary>Takes part in physics: enabled, on an active scene object.</summary>
         internal bool IsLive { get { return isEnabled && !IsDestroyed && gameObject.IsLive; } }
-
-        public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
-
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Physics.RaycastCollider(this, ray.origin, ray.direction, maxDistance, out hitInfo);
-        }
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
         internal override Vector3 LocalSize { get { return size; } }
-    }
-
-    public class SphereCollider : Collider
-    {
-        public float radius = 0.5f;
-        internal override Vector3 LocalSize { get { return Vector3.one * (radius * 2f); } }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public float radius = 0.5f;
-        public float height = 2f;
-        public int direction = 1;
-
-        internal override Vector3 LocalSize
-        {
-            get
-            {
-                var s = Vector3.one * (radius * 2f);
-                s[direction] = Math.Max(height, radius * 2f);
-                return s;
-            }
-        }
-    }
-
-    public class MeshCollider : Collider
-    {
-        public bool convex;
-        public Mesh sharedMesh;
     }
 
     /// <summary>An axis-aligned box.</summary>
@@ -143,21 +89,8 @@ namespace UnityEngine
             extents = size * 0.5f;
         }
 
-        public Vector3 size
-        {
-            get { return extents * 2f; }
-            set { extents = value * 0.5f; }
-        }
-
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
-
-        public bool Contains(Vector3 p)
-        {
-            var lo = min;
-            var hi = max;
-            return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
-        }
 
         /// <summary>Overlapping or touching.</summary>
         public bool Intersects(Bounds other)
@@ -169,20 +102,6 @@ namespace UnityEngine
         public Vector3 ClosestPoint(Vector3 p)
         {
             return Vector3.Min(Vector3.Max(p, min), max);
-        }
-
-        public void Encapsulate(Vector3 p)
-        {
-            var lo = Vector3.Min(min, p);
-            var hi = Vector3.Max(max, p);
-            center = (lo + hi) * 0.5f;
-            extents = (hi - lo) * 0.5f;
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float d; Vector3 n;
-            return Physics.SlabTest(this, ray.origin, ray.direction, out d, out n, true);
         }
 
         public override string ToString() { return "Center: " + center + ", Extents: " + extents; }

@@ -14,9 +14,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     /// <summary>Waits while keepWaiting is true (checked once a frame).</summary>
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -24,27 +21,6 @@ namespace UnityEngine
         public object Current { get { return null; } }
         public bool MoveNext() { return keepWaiting; }
         public void Reset() { }
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until - 1e-5f; } }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
     }
 
     /// <summary>A running coroutine: a stack of iterators (a yielded IEnumerator runs nested) and what it waits for.</summary>
@@ -133,23 +109,6 @@ namespace UnityEngine
             }
         }
 
-        public static void Stop(MonoBehaviour owner, Coroutine co)
-        {
-            if (co != null && co.owner == owner) Finish(co);
-        }
-
-        public static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var co in running.ToArray())
-                if (co.owner == owner && (co.routine == routine || co.stack.Contains(routine))) Finish(co);
-        }
-
-        public static void Stop(MonoBehaviour owner, string methodName)
-        {
-            foreach (var co in running.ToArray())
-                if (co.owner == owner && co.methodName == methodName) Finish(co);
-        }
-
         public static void StopAll(MonoBehaviour owner)
         {
             foreach (var co in running.ToArray())
@@ -192,13 +151,6 @@ namespace UnityEngine
             foreach (var e in pending)
                 if (ReferenceEquals(e.owner, owner) && (method == null || e.method == method)) e.cancelled = true;
             pending.RemoveAll(e => e.cancelled);
-        }
-
-        public static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (var e in pending)
-                if (!e.cancelled && ReferenceEquals(e.owner, owner) && (method == null || e.method == method)) return true;
-            return false;
         }
 
         /// <summary>One frame's work: calls those that are due, on objects active in the scene.</summary>

@@ -6,11 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// The host-facing side of the stand-in: no game script calls it; the example and the tests
-    /// do. It builds scenes, keeps prefabs and resources, runs frames, and delivers the
-    /// application messages and the player's pointer and drag events.
-    /// </summary>
+    /// <summary>The host-facing side of the stand-in (the example and the tests call it, no game script does).</summary>
     public static class Engine
     {
         // ---- Log ----
@@ -30,10 +26,7 @@ namespace UnityEngine
 
         static string prefsPath;
 
-        /// <summary>
-        /// The file PlayerPrefs is kept in. Default: the RAFT_PREFS environment variable, else
-        /// "prefs.txt" in the working folder. Setting it drops the prefs in memory and reads that file.
-        /// </summary>
+        /// <summary>The prefs file: RAFT_PREFS, else "prefs.txt". Setting it drops the prefs in memory and reads that file.</summary>
         public static string PrefsPath
         {
             get
@@ -69,10 +62,7 @@ namespace UnityEngine
             set { resourcesFolder = value; }
         }
 
-        /// <summary>
-        /// Resources.Load(path) returns the asset (path without extension, e.g. "Prefabs/Floor").
-        /// A GameObject (or a component's object) registered here becomes a prefab if it is not one.
-        /// </summary>
+        /// <summary>Resources.Load(path) returns the asset (path without extension); a GameObject registered here becomes a prefab.</summary>
         public static void RegisterResource(string path, Object asset)
         {
             path = path.Replace('\\', '/').Trim('/');
@@ -81,44 +71,22 @@ namespace UnityEngine
             Resources.registered[path] = asset;
         }
 
-        /// <summary>
-        /// go and its subtree become an asset: no messages, not found by Find*/FindObjectOfType,
-        /// survive LoadScene; Instantiate copies it into the scene. Objects parented under a prefab
-        /// later become part of it. Make prefabs inside the scene builder (loading mode) or make the
-        /// root a prefab before adding scripts to it, so that their Awake does not run in the scene.
-        /// </summary>
+        /// <summary>go and its subtree become a prefab: no messages, not found by Find*, survive LoadScene; Instantiate copies it.</summary>
         public static void MakePrefab(GameObject go)
         {
             if (!ReferenceEquals(go.transform.parent, null)) go.transform.SetParentSilently(null);
             World.MarkAsset(go, true);
         }
 
-        /// <summary>A new empty prefab root: scripts added to it do not Awake.</summary>
-        public static GameObject CreatePrefab(string name)
-        {
-            var go = new GameObject(name);
-            World.MarkAsset(go, true);
-            return go;
-        }
-
         // ---- Scenes ----
 
         static readonly Dictionary<int, Action> builders = new Dictionary<int, Action>();
         static int pendingScene = -1;
-        internal static int CurrentScene = -1;
-        internal static int SceneCount { get { return builders.Count; } }
 
         /// <summary>SceneManager.LoadScene(index) builds the scene again through this.</summary>
         public static void RegisterScene(int index, Action build) { builders[index] = build; }
 
-        /// <summary>True while a scene builder runs (AddComponent and Instantiate do not Awake).</summary>
-        public static bool IsLoading { get { return World.loading; } }
-
-        /// <summary>
-        /// Now: destroys every scene object (OnDisable/OnDestroy), runs the builder in loading mode,
-        /// then Awake + OnEnable for every active object's scripts in creation order. Start runs at
-        /// the next Step.
-        /// </summary>
+        /// <summary>Now: destroys the scene, runs the builder in loading mode, then Awake + OnEnable in creation order.</summary>
         public static void LoadScene(int index)
         {
             Action build;
@@ -128,8 +96,6 @@ namespace UnityEngine
             Coroutines.Clear();
             Invokes.Clear();
             Physics.Clear();
-            CurrentScene = index;
-            Time.levelLoadTime = Time.timeExact;
             World.loading = true;
             try
             {
@@ -179,11 +145,7 @@ namespace UnityEngine
 
         // ---- Frames ----
 
-        /// <summary>
-        /// One frame: Time.deltaTime = deltaTime * timeScale; pending Starts; Update; coroutines;
-        /// Invoke/InvokeRepeating; FixedUpdate and Rigidbody moves (when game time runs);
-        /// trigger/collision messages; LateUpdate; end-of-frame destroys; a scene load a script asked for.
-        /// </summary>
+        /// <summary>One frame: Starts, Update, coroutines, invokes, FixedUpdate, physics, LateUpdate, destroys, scene load.</summary>
         public static void Step(float deltaTime)
         {
             Time.BeginFrame(deltaTime);
@@ -211,7 +173,6 @@ namespace UnityEngine
         /// <summary>Sent to every enabled script of every active scene object, e.g. ("OnApplicationPause", true).</summary>
         public static void SendApplicationMessage(string name, params object[] args)
         {
-            if (name == "OnApplicationFocus" && args != null && args.Length > 0 && args[0] is bool focus) Application.isFocused = focus;
             World.Broadcast(name, args);
         }
 
@@ -224,21 +185,6 @@ namespace UnityEngine
 
         // ---- Pointer and drag ----
 
-        static PointerEventData NewPointer(GameObject press, GameObject over)
-        {
-            var data = new PointerEventData(EventSystem.current)
-            {
-                pointerPress = press,
-                rawPointerPress = press,
-                pointerEnter = over,
-                pointerCurrentRaycast = new RaycastResult { gameObject = over },
-                pointerPressRaycast = new RaycastResult { gameObject = press },
-                eligibleForClick = true,
-                clickCount = 1,
-            };
-            return data;
-        }
-
         static bool Usable(GameObject go, string what)
         {
             if (Object.IsNull(go)) { WriteLog(what + " ignored: no object"); return false; }
@@ -250,40 +196,32 @@ namespace UnityEngine
         public static void PointerDown(GameObject go)
         {
             if (!Usable(go, "PointerDown")) return;
-            ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(go, NewPointer(go, go), (h, d) => h.OnPointerDown((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(go, new PointerEventData(), (h, d) => h.OnPointerDown((PointerEventData)d));
         }
 
         public static void PointerUp(GameObject go)
         {
             if (!Usable(go, "PointerUp")) return;
-            ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(go, NewPointer(go, go), (h, d) => h.OnPointerUp((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(go, new PointerEventData(), (h, d) => h.OnPointerUp((PointerEventData)d));
         }
 
         /// <summary>IPointerClickHandler: EventTrigger PointerClick entries, Button.onClick if interactable, Toggle.</summary>
         public static void PointerClick(GameObject go)
         {
             if (!Usable(go, "PointerClick")) return;
-            ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(go, NewPointer(go, go), (h, d) => h.OnPointerClick((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(go, new PointerEventData(), (h, d) => h.OnPointerClick((PointerEventData)d));
         }
 
-        /// <summary>
-        /// Drags item onto target: OnBeginDrag and OnDrag on item's handlers, OnDrop on target's
-        /// IDropHandler, OnEndDrag on item. PointerEventData.pointerDrag is the dragged object.
-        /// </summary>
+        /// <summary>OnBeginDrag/OnDrag on item's handlers, OnDrop on target's, OnEndDrag; pointerDrag is the dragged object.</summary>
         public static void Drag(GameObject item, GameObject target)
         {
             if (!Usable(item, "Drag")) return;
             var dragged = ExecuteEvents.GetEventHandler<IDragHandler>(item) ?? ExecuteEvents.GetEventHandler<IBeginDragHandler>(item) ?? item;
-            var data = NewPointer(item, target);
-            data.pointerDrag = dragged;
-            data.dragging = true;
-            data.eligibleForClick = false;
-            ExecuteEvents.Execute<IInitializePotentialDragHandler>(dragged, data, (h, d) => h.OnInitializePotentialDrag((PointerEventData)d));
+            var data = new PointerEventData { pointerDrag = dragged };
             ExecuteEvents.Execute<IBeginDragHandler>(dragged, data, (h, d) => h.OnBeginDrag((PointerEventData)d));
             ExecuteEvents.Execute<IDragHandler>(dragged, data, (h, d) => h.OnDrag((PointerEventData)d));
             if (!Object.IsNull(target) && target.activeInHierarchy)
                 ExecuteEvents.ExecuteHierarchy<IDropHandler>(target, data, (h, d) => h.OnDrop((PointerEventData)d));
-            data.dragging = false;
             if (!Object.IsNull(dragged))
                 ExecuteEvents.Execute<IEndDragHandler>(dragged, data, (h, d) => h.OnEndDrag((PointerEventData)d));
         }
@@ -293,19 +231,9 @@ namespace UnityEngine
         /// <summary>Input.GetAxis(name) returns this value until set again.</summary>
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }
 
-        /// <summary>Makes Random repeatable.</summary>
-        public static void Seed(int seed) { Random.InitState(seed); }
-
-        /// <summary>Names a layer for LayerMask.NameToLayer / GetMask.</summary>
-        public static void SetLayerName(int layer, string name) { LayerMask.names[layer] = name; }
-
         // ---- Reset ----
 
-        /// <summary>
-        /// Drops everything without messages: scene objects, prefabs, resources, scene builders,
-        /// coroutines, pending invokes and destroys, axes; Time back to 0 and timeScale 1. The prefs
-        /// path (and the prefs in memory) stay.
-        /// </summary>
+        /// <summary>Drops everything without messages (scene, prefabs, resources, builders, coroutines, axes, time); prefs stay.</summary>
         public static void Reset()
         {
             World.Clear();
@@ -313,12 +241,8 @@ namespace UnityEngine
             Resources.registered.Clear();
             builders.Clear();
             pendingScene = -1;
-            CurrentScene = -1;
             Input.axes.Clear();
             Time.Reset();
-            Application.isFocused = true;
-            Application.quitRequested = false;
-            EventSystem.current = null;
         }
     }
 }

@@ -4,16 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
-    /// <summary>
-    /// A thing in the scene: a name, a tag, a layer, an active flag, a Transform and its components.
-    /// </summary>
+    /// <summary>A thing in the scene: a name, a tag, a layer, an active flag, a Transform and its components.</summary>
     public sealed class GameObject : Object
     {
-        static long nextSerial;
-
-        internal readonly long serial = nextSerial++;   // creation order
         internal readonly List<Component> components = new List<Component>();
         internal bool isAsset;                          // a prefab (Engine.MakePrefab): no messages, not found
         bool active = true;
@@ -28,11 +21,6 @@ namespace UnityEngine
             ownTransform = new Transform();
             World.Attach(this, ownTransform);
             World.Register(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
         }
 
         public Transform transform { get { return ownTransform; } }
@@ -89,19 +77,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (var c in components)
-                if (!c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null && !(component is Object o && IsNull(o));
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -116,14 +91,6 @@ namespace UnityEngine
                 if (c is T t && !c.destroyed) results.Add(t);
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (var c in components)
-                if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             if (!includeInactive && !activeInHierarchy) return default(T);
@@ -135,57 +102,6 @@ namespace UnityEngine
                 if (found != null) return found;
             }
             return default(T);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            if (!includeInactive && !activeInHierarchy) return null;
-            var own = GetComponent(type);
-            if (own != null) return own;
-            foreach (var child in transform.ChildList())
-            {
-                var found = child.gameObject.GetComponentInChildren(type, includeInactive);
-                if (found != null) return found;
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            CollectInChildren(list, includeInactive);
-            return list.ToArray();
-        }
-
-        void CollectInChildren<T>(List<T> list, bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy) return;
-            foreach (var c in components)
-                if (c is T t && !c.destroyed) list.Add(t);
-            foreach (var child in transform.ChildList())
-                child.gameObject.CollectInChildren(list, includeInactive);
-        }
-
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            for (var t = transform; !ReferenceEquals(t, null); t = t.parent)
-            {
-                if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = transform; !ReferenceEquals(t, null); t = t.parent)
-            {
-                if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
-                list.AddRange(t.gameObject.GetComponents<T>());
-            }
-            return list.ToArray();
         }
 
         public T AddComponent<T>() where T : Component
@@ -210,12 +126,8 @@ namespace UnityEngine
 
         // ---- Messages ----
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
         /// <summary>Calls the method on every script of this object that has it (the most derived one).</summary>
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             if (activeInHierarchy && !destroyed)
@@ -224,21 +136,8 @@ namespace UnityEngine
                     if (c is MonoBehaviour mb && !mb.destroyed)
                         received |= Messages.Send(mb, methodName, value, true);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (var t = transform; !ReferenceEquals(t, null); t = t.parent)
-                t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (var child in transform.ChildList())
-                child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         // ---- Find ----
@@ -270,16 +169,6 @@ namespace UnityEngine
             foreach (var go in World.LiveObjects())
                 if (go.CompareTag(tag)) return go;
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in World.LiveObjects())
-                if (go.CompareTag(tag)) list.Add(go);
-            return list.ToArray();
         }
     }
 }

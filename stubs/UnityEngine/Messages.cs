@@ -6,11 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Finds a script's message methods by name (any access level, the most derived class's
-    /// method wins), caches them per type, and calls them so that an exception is logged and the
-    /// frame goes on.
-    /// </summary>
+    /// <summary>Finds message methods by name (any access, most derived class wins) and calls them, logging exceptions.</summary>
     internal static class Messages
     {
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

@@ -4,10 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Base of everything the engine keeps: game objects, components and assets.
-    /// A destroyed Object compares equal to null and is false in <c>if (obj)</c>.
-    /// </summary>
+    /// <summary>Base of everything the engine keeps. A destroyed Object compares equal to null and is false in <c>if (obj)</c>.</summary>
     public class Object
     {
         static int nextId = 1;
@@ -70,21 +67,6 @@ namespace UnityEngine
             return Cloner.Clone(original, null, false, position, rotation, true);
         }
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Clone(original, parent, true, position, rotation, true);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, default(Vector3), default(Quaternion), false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Clone(original, parent, instantiateInWorldSpace, default(Vector3), default(Quaternion), false);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
@@ -95,21 +77,6 @@ namespace UnityEngine
             return (T)Instantiate((Object)original, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, instantiateInWorldSpace);
-        }
-
         // ---- Destroy ----
 
         /// <summary>Destroys the object at the end of the frame (or after t seconds of game time).</summary>
@@ -118,15 +85,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             World.ScheduleDestroy(obj, t);
         }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
-        {
-            if (IsNull(obj)) return;
-            World.DestroyNow(obj);
-        }
-
-        /// <summary>Scene objects are all rebuilt by the scene builder, so this keeps nothing.</summary>
-        public static void DontDestroyOnLoad(Object target) { }
 
         // ---- Find ----
 
@@ -140,20 +98,5 @@ namespace UnityEngine
             foreach (var o in World.FindObjects(type)) return o;
             return null;
         }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in World.FindObjects(typeof(T))) list.Add((T)o);
-            return list.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(World.FindObjects(type)).ToArray();
-        }
-
-        public static T FindFirstObjectByType<T>() where T : Object { return FindObjectOfType<T>(); }
-        public static T FindAnyObjectByType<T>() where T : Object { return FindObjectOfType<T>(); }
     }
 }

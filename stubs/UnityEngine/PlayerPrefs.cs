@@ -7,12 +7,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Saved settings: ints, floats and strings by key. Kept in memory, written whole to the file
-    /// Engine.PrefsPath on Save() (and Engine.Quit()), read from it when first used or when the
-    /// path is set. The file has one line per key: type (i, f, s), key and value, tab-separated,
-    /// with backslash, tab, newline and carriage return escaped.
-    /// </summary>
+    /// <summary>Saved ints, floats and strings by key, kept in Engine.PrefsPath: one tab-separated line per key (type, key, value), escaped.</summary>
     public static class PlayerPrefs
     {
         struct Entry

@@ -5,10 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// Assets by path: what the host registered (Engine.RegisterResource), else a text file found
-    /// at Engine.ResourcesFolder/path.* as a TextAsset.
-    /// </summary>
+    /// <summary>Assets registered by the host, else a text file at Engine.ResourcesFolder/path.* as a TextAsset.</summary>
     public static class Resources
     {
         internal static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
@@ -44,24 +41,5 @@ namespace UnityEngine
                 if (Path.GetFileNameWithoutExtension(f) == name && !f.EndsWith(".meta")) return f;
             return null;
         }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var list = new List<T>();
-            var prefix = path.Replace('\\', '/').Trim('/');
-            foreach (var kv in registered)
-                if ((prefix.Length == 0 || kv.Key.StartsWith(prefix + "/") || kv.Key == prefix) && kv.Value is T t && !Object.IsNull(t)) list.Add(t);
-            return list.ToArray();
-        }
-
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

@@ -4,11 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// The engine's bookkeeping: every GameObject in creation order, the loading mode, when
-    /// scripts get Awake/OnEnable/Start/OnDisable/OnDestroy, the frame's message passes and the
-    /// end-of-frame destroys.
-    /// </summary>
+    /// <summary>The engine's bookkeeping: objects in creation order, Awake/OnEnable/Start/OnDisable/OnDestroy, frame passes, destroys.</summary>
     internal static class World
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();

@@ -1,0 +1,93 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class AdsTests
+{
+	static AdsButtonCtrl Ads => GameSession.Get<AdsButtonCtrl>("GameController");
+
+	static int Held(int id) => Enumerable.Range(0, 20)
+		.Count(i => GameSession.Get<Slot>("UI/InventoryPanel/SlotsPanel/Slot" + i).item?.ID == id);
+
+	[Fact]
+	public void MenuButtonsOffAndroidOnlyPrint()
+	{
+		GameSession.Start();
+		var log = new StringWriter();
+		Engine.Log = log;
+		try
+		{
+			Ads.OnSetMenuBut();
+			Ads.OnStoreMenuBut();
+			Ads.OnBuildMenuBut();
+			Ads.OnPackMenuBut();
+			Ads.OnTaskAdsBut();
+			Ads.OnPauseAdsBut();
+			GameSession.Wait(0.1f);
+		}
+		finally { Engine.Log = null; }
+
+		Assert.Contains("点击暂停按钮的广告", log.ToString());
+		Assert.DoesNotContain("SDK:", log.ToString());
+	}
+
+	[Fact]
+	public void RewardedAdGivesStatsAndResourcesEmptyOrHeld()
+	{
+		GameSession.Start();
+		var stats = GameSession.Get<PlayerStats>("Player");
+		stats.currentThirst = 50;
+		Ads.OnHandleShowResultBut(0);
+		GameSession.Wait(0.1f);
+		Ads.OnHandleShowResultBut(7);
+		GameSession.Wait(0.1f);
+		Ads.OnHandleShowResultBut(8);
+		GameSession.Wait(0.1f);
+
+		Assert.Equal(75, stats.currentThirst, 0);
+		Assert.Equal(25, ProtectedPrefs.GetInt("Wood"));
+		Assert.Equal(1, Held(3));
+		Assert.Equal(1, ProtectedPrefs.GetInt("Bandage"));
+		Assert.Equal(1, Held(75));
+	}
+
+	[Fact]
+	public void AnswerOtherThanTrueGivesNothing()
+	{
+		GameSession.Start();
+		Ads.ButNum = 7;
+
+		Ads.GetAdsClickCallBack("FALSE");
+
+		Assert.Equal(5, ProtectedPrefs.GetInt("Wood"));
+	}
+
+	[Fact]
+	public void PackGivesGoodsOnlyWhenPaid()
+	{
+		GameSession.Start();
+		Ads.OnJiFeiMoneyAds(13);
+		GameSession.Wait(0.1f);
+		Assert.False(ProtectedPrefs.HasKey("Portal"));
+
+		Ads.GetAdsClickCallBack("TRUE");
+
+		Assert.Equal(1, ProtectedPrefs.GetInt("Portal"));
+		Assert.Equal(1, Held(71));
+	}
+
+	[Fact]
+	public void ReissueGivesGoodsOnlyForAPurchase()
+	{
+		GameSession.Start();
+		Ads.OnJIFeiReissueAds("-1");
+		Assert.False(ProtectedPrefs.HasKey("Portal"));
+
+		SDKManager._instance.BuChangNum = "2";
+		Ads.OnJIFeiReissueAds("2");
+
+		Assert.Equal(1, ProtectedPrefs.GetInt("Portal"));
+		Assert.Equal("-1", SDKManager._instance.BuChangNum);
+	}
+}
