@@ -2,8 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The shark (tag Shark, layer 12) swims to the raft and circles it. The weapons lower the shared
-/// health and count their hits in spearCount. At 0 health it gives its meat, sinks, and comes back
-/// from afar with full health after respawnTime.
+/// health and count their hits in spearCount. At 0 health it gives its meat and sinks.
 /// </summary>
 public class SharkAI : MonoBehaviour {
 
@@ -15,36 +14,24 @@ public class SharkAI : MonoBehaviour {
 	public float speed = 2f;
 	public float radius = 6f;
 	public Vector3 raftCenter = new Vector3 (1f, 0f, 1f);
-	public float respawnTime = 60f;
 
 	float angle;
-	float deadTimer;
 	bool dead;
-	float swimHeight;
 	Inventory inventoryManager;
 
 	void Awake () {
 		inventoryManager = (Inventory)GameObject.Find ("GameController").GetComponent (typeof(Inventory));
 		health = maxHealth;
 		spearCount = 0;
-		swimHeight = transform.position.y;
 	}
 
 	void Update () {
 		if (health <= 0 && !dead) {
 			dead = true;
-			deadTimer = respawnTime;
 			GiveMeat ();
 		}
 		if (dead) {
 			transform.position += Vector3.down * Time.deltaTime;
-			deadTimer -= Time.deltaTime;
-			if (deadTimer <= 0f) {
-				dead = false;
-				health = maxHealth;
-				spearCount = 0;
-				transform.position = new Vector3 (raftCenter.x + radius * 3f, swimHeight, raftCenter.z);
-			}
 			return;
 		}
 		// The point on the circle goes round at speed; the shark swims to it twice as fast, so
