@@ -88,6 +88,7 @@ namespace Example
             public Dictionary<string, GameObject> slotItems = new Dictionary<string, GameObject>();
             public GameObject[] previews;
             public GameObject hook, hookDevil, floatRod, waterBomb, blood, sparks, woodHit, woodSparks, coconut, palmTree;
+            public GameObject[] floatItems;
             public GameObject craftPanel, craftResource;
             public Material previewRed, previewGreen;
         }
@@ -138,9 +139,19 @@ namespace Example
             p.hookDevil = Prefab(Floating("HookDevilThrown", true));
             p.floatRod = Prefab(Floating("RodFloat", false));
 
+            // What floats by (FloatItemSpawner): named after the prefs key it counts under.
+            p.floatItems = System.Array.ConvertAll(new[] { "Wood", "BigWood", "Leaves", "Metal", "Ropes", "Potato", "PalmBob", "Antenna" }, n =>
+            {
+                var go = New(n);
+                go.AddComponent<BoxCollider>();
+                go.AddComponent<Float>();
+                return Prefab(go);
+            });
+
             var coconut = New("CoconutFruit");
             coconut.AddComponent<BoxCollider>();
             coconut.AddComponent<Rigidbody>().useGravity = false;
+            coconut.AddComponent<Float>();                               // a fallen coconut floats
             coconut.transform.localScale = Vector3.one * 0.2f;
             p.coconut = Prefab(coconut);
 

@@ -96,8 +96,12 @@ public class Crafting : MonoBehaviour {
             lockPanel.SetActive(false);
         }
 
-        // A placed Gun already in the scene restarts the water bomb timer on load, just as
-        // crafting a Gun does.
+        // A placed Gun restarts the water bomb timer on load, just as crafting a Gun does. It is
+        // looked for once SaveManager.Start has rebuilt the saved blocks.
+        Invoke("FindGun", 0);
+	}
+
+	void FindGun () {
         if (GameObject.FindGameObjectWithTag("Gun"))
             Invoke("InvokeWaterBombTimer", 3);
 	}

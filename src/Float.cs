@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps its object on the water's surface (the Water object's y). On the thrown hook (isHook),
-/// while hookSpeed is above 0, it reels the hook to the player and removes it there.
+/// while hookSpeed is above 0, it reels the hook to the player and removes it there. Anything else
+/// that floats goes along with the thrown hook once the hook touches it.
 /// </summary>
 public class Float : MonoBehaviour {
 
@@ -13,6 +14,9 @@ public class Float : MonoBehaviour {
 	public float reachDistance = 1f;
 	// Share of the speed on the surface lost each second.
 	public float waterDrag = 3f;
+	// The thrown hook that took this object along.
+	[HideInInspector]
+	public Transform hook;
 
 	Transform water;
 	Transform player;
@@ -24,7 +28,16 @@ public class Float : MonoBehaviour {
 		rb = GetComponent<Rigidbody> ();
 	}
 
+	void OnTriggerEnter (Collider other) {
+		if (!isHook && other.GetComponent<Float> () != null && other.GetComponent<Float> ().isHook) {
+			hook = other.transform;
+		}
+	}
+
 	void Update () {
+		if (hook != null) {
+			transform.position = hook.position;
+		}
 		if (isHook && hookSpeed > 0f) {
 			if (rb != null) {
 				rb.velocity = Vector3.zero;

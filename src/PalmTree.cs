@@ -180,7 +180,6 @@ public class PalmTree : MonoBehaviour {
             GetComponent<Float>().enabled = true;
             GetComponent<Rigidbody>().AddForce(Vector3.forward * Random.Range(-1, 1), ForceMode.Impulse);      //给往哪个方向倒下
             gameObject.tag = "TreeItem";
-            Invoke("SpawnNewTree", 5f);
 
             //倒树声音
             audioManager.clip = treeFall;

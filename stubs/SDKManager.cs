@@ -63,9 +63,17 @@ public class SDKManager : MonoBehaviour
 		StartCoroutine (Answer ("GameController", "GetAdsClickCallBack", "FALSE"));
 	}
 
+	// The ad or purchase asked last; an answer still pending when another is asked is dropped, as
+	// the device's ad covers the screen until it answers.
+	int asked;
+
 	IEnumerator Answer (string target, string method, string answer)
 	{
+		int mine = ++asked;
 		yield return null;
+		if (mine != asked) {
+			yield break;
+		}
 		GameObject go = target == "Player" ? GameObject.FindGameObjectWithTag ("Player") : GameObject.Find (target);
 		go.SendMessage (method, answer);
 	}

@@ -41,8 +41,12 @@ public class WorldTests
 		Assert.Equal("TreeItem", tree.tag);
 		Assert.True(tree.GetComponent<Float>().enabled);
 		Assert.Equal("Coconut", GameObject.Find("CoconutFruit(Clone)").tag);
+		// The felled palm floats until it is picked: a log, and its stand grows a new tree.
 		GameSession.Wait(5.1f);
+		Assert.True(tree != null);
+		Engine.PointerClick(GameSession.Find("UI/ButtonsPanel/PickButton"));
 		Assert.True(tree == null);
+		Assert.Equal(6, ProtectedPrefs.GetInt("BigWood"));
 		Assert.True(Tree.transform.localScale.y < 0.01f);
 		Assert.Equal(0f, ProtectedPrefs.GetFloat(TreeKey));
 	}

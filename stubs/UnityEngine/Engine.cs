@@ -184,6 +184,7 @@ namespace UnityEngine
         }
 
         // ---- Pointer and drag ----
+        // Each ends as the frame that handled the input would: with the destroys it asked for.
 
         static bool Usable(GameObject go, string what)
         {
@@ -197,12 +198,14 @@ namespace UnityEngine
         {
             if (!Usable(go, "PointerDown")) return;
             ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(go, new PointerEventData(), (h, d) => h.OnPointerDown((PointerEventData)d));
+            World.ProcessDestroys();
         }
 
         public static void PointerUp(GameObject go)
         {
             if (!Usable(go, "PointerUp")) return;
             ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(go, new PointerEventData(), (h, d) => h.OnPointerUp((PointerEventData)d));
+            World.ProcessDestroys();
         }
 
         /// <summary>IPointerClickHandler: EventTrigger PointerClick entries, Button.onClick if interactable, Toggle.</summary>
@@ -210,6 +213,7 @@ namespace UnityEngine
         {
             if (!Usable(go, "PointerClick")) return;
             ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(go, new PointerEventData(), (h, d) => h.OnPointerClick((PointerEventData)d));
+            World.ProcessDestroys();
         }
 
         /// <summary>OnBeginDrag/OnDrag on item's handlers, OnDrop on target's, OnEndDrag; pointerDrag is the dragged object.</summary>
@@ -224,6 +228,7 @@ namespace UnityEngine
                 ExecuteEvents.ExecuteHierarchy<IDropHandler>(target, data, (h, d) => h.OnDrop((PointerEventData)d));
             if (!Object.IsNull(dragged))
                 ExecuteEvents.Execute<IEndDragHandler>(dragged, data, (h, d) => h.OnEndDrag((PointerEventData)d));
+            World.ProcessDestroys();
         }
 
         // ---- Input and randomness ----
