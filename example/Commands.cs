@@ -41,11 +41,12 @@ namespace Example
                     case "move": { var go = Find(a, 1); go.transform.position = V(a); return "moved " + a[1] + " to " + go.transform.position; }
                     case "turn": { var go = Find(a, 1); go.transform.rotation = Quaternion.Euler(V(a)); return "turned " + a[1] + " to " + go.transform.localEulerAngles; }
                     case "look": return Look(F(a, 1), F(a, 2));
+                    case "slide": { var slider = Find(a, 1).GetComponent<Slider>() ?? throw new CommandError(a[1] + " has no Slider"); slider.value = F(a, 2); return "slid " + a[1] + " to " + slider.value.ToString(Inv); }
                     case "show": return a.Length == 1 ? string.Join("\n", Engine.SceneRoots.Select(r => r.name + (r.activeSelf ? "" : " [off]"))) : Show(Find(a, 1));
                     case "prefs": return Prefs();
                     case "messages": return Messages();
                     case "quit": return Quit();
-                    default: return "error: unknown command " + a[0] + " (wait call down up click drag move turn look show get prefs messages quit)";
+                    default: return "error: unknown command " + a[0] + " (wait call down up click drag move turn look slide show get prefs messages quit)";
                 }
             }
             catch (CommandError e) { return "error: " + e.Message; }

@@ -11,7 +11,7 @@ namespace Example
         {
             Commands.Start();
             UnityEngine.Engine.Step(Commands.DeltaTime);
-            System.Console.WriteLine("Raft: scene 0 loaded. Commands: wait, call, down, up, click, drag, move, turn, look, show, get, prefs, messages, quit.");
+            System.Console.WriteLine("Raft: scene 0 loaded. Commands: wait, call, down, up, click, drag, move, turn, look, slide, show, get, prefs, messages, quit.");
             string line;
             while (!Commands.Quitted && (line = System.Console.ReadLine()) != null)
             {

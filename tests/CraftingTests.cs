@@ -70,6 +70,7 @@ public class CraftingTests
 		ProtectedPrefs.SetInt("Spear", 1);
 		ProtectedPrefs.SetInt("BigWood", 1);
 		new GameObject("Generator").tag = "Generator";
+		new GameObject("Portal").tag = "PortalRaft";
 		int[] Stock() => Prefs("Leaves", "Ropes", "Metal", "Wood", "BigWood", "Antenna");
 		var before = Stock();
 		MessageArray.message.Clear();

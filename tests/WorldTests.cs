@@ -1,3 +1,4 @@
+using Example;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +9,7 @@ public class WorldTests
 	static PalmTree Tree => Stand.GetChild(1).GetComponent<PalmTree>();
 
 	[Fact]
-	public void PalmGrowsResumesDropsCoconutsAndFallsAfterFiveChops()
+	public void PalmGrowsResumesDropsCoconutsFallsAfterFiveChopsAndIsPickedAsALog()
 	{
 		GameSession.Start();
 		Assert.Equal(2, Stand.childCount);
@@ -44,7 +45,10 @@ public class WorldTests
 		// The felled palm floats until it is picked: a log, and its stand grows a new tree.
 		GameSession.Wait(5.1f);
 		Assert.True(tree != null);
-		Engine.PointerClick(GameSession.Find("UI/ButtonsPanel/PickButton"));
+		// The player goes to it; a coconut dropped within reach may be picked first.
+		GameSession.Find("Player").transform.position = tree.transform.position + new Vector3(0, 0.75f, 0);
+		GameSession.Wait(0.1f);
+		for (int i = 0; i < 3 && tree != null; i++) Engine.PointerClick(GameSession.Find("UI/ButtonsPanel/PickButton"));
 		Assert.True(tree == null);
 		Assert.Equal(6, ProtectedPrefs.GetInt("BigWood"));
 		Assert.True(Tree.transform.localScale.y < 0.01f);
@@ -52,13 +56,30 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void PortalsSendThePlayerBetweenRaftAndIsland()
+	public void BuiltPortalShowsTheIslandsAndSendsThePlayerBetweenThem()
 	{
 		GameSession.Start();
-		var player = GameSession.Find("Player").transform;
+		ProtectedPrefs.SetInt("Hammer", 1);
+		ProtectedPrefs.SetInt("Metal", 10);
+		ProtectedPrefs.SetInt("Antenna", 3);
+		GameSession.QuitAndRestart();
 		var spawn = GameSession.Find("Island/IslandPortal");
-		var raftPortal = GameSession.Find("Raft/Portal");
+		Assert.False(spawn.activeSelf);
+		// The Portal is the fifteenth upgrade; crafted, it goes to the backpack, then to the bar.
+		Commands.Run("click UI/ButtonsPanel/CraftsButton");
+		Commands.Run("click UI/CraftsPanel/UpgradesPanel/CraftItem(Clone)[14]/CraftButton");
+		Commands.Run("click UI/CraftsPanel/CloseButton");
+		Commands.Run("click UI/ButtonsPanel/InventoryButton");
+		Commands.Run("drag UI/InventoryPanel/SlotsPanel/Slot5 UI/ItemPanel/Slot1");
+		Commands.Run("click UI/InventoryPanel/CloseButton");
+		GameSession.Find("Player/MainCamera").transform.localEulerAngles = new Vector3(50, 0, 0);
+		Commands.Run("click UI/ItemPanel/Slot1");
+		GameSession.Wait(0.2f);
+		Commands.Run("click UI/ButtonsPanel/HammerButton");
+		var raftPortal = GameSession.Find("Portal(Clone)|0|0.6|2");
 		Assert.True(spawn.activeSelf);
+
+		var player = GameSession.Find("Player").transform;
 		player.position = raftPortal.transform.position + new Vector3(0, 0, 2);
 		GameSession.Wait(0.1f);
 		Assert.Equal(spawn.transform.position, player.position);

@@ -126,21 +126,30 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>"GameController/Inventory/...": a root by name (active or not), then Transform.Find for the rest; null if none.</summary>
+        /// <summary>
+        /// "GameController/Inventory/...": a root by name (active or not), then a child by name at each
+        /// step; "Name[n]" is the n-th (from 0) of those so named. Null if none.
+        /// </summary>
         public static GameObject FindPath(string path)
         {
             if (string.IsNullOrEmpty(path)) return null;
-            path = path.Trim('/');
-            int slash = path.IndexOf('/');
-            string rootName = slash < 0 ? path : path.Substring(0, slash);
-            foreach (var root in SceneRoots)
+            IEnumerable<GameObject> level = SceneRoots;
+            GameObject found = null;
+            foreach (var step in path.Trim('/').Split('/'))
             {
-                if (root.name != rootName) continue;
-                if (slash < 0) return root;
-                var t = root.transform.Find(path.Substring(slash + 1));
-                if (!ReferenceEquals(t, null)) return t.gameObject;
+                string name = step;
+                int n = 0, open = step.LastIndexOf('[');
+                if (step.EndsWith("]") && open > 0 && int.TryParse(step.Substring(open + 1, step.Length - open - 2), out n))
+                    name = step.Substring(0, open);
+                found = null;
+                foreach (var go in level)
+                    if (go.name == name && n-- == 0) { found = go; break; }
+                if (found == null) return null;
+                var children = new List<GameObject>();
+                foreach (Transform child in found.transform) children.Add(child.gameObject);
+                level = children;
             }
-            return null;
+            return found;
         }
 
         // ---- Frames ----

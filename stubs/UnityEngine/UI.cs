@@ -77,6 +77,8 @@ namespace UnityEngine.UI
         [SerializeField] float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
+        public SliderEvent onValueChanged { get { return m_OnValueChanged; } }
+
         public virtual float value
         {
             get { return m_Value; }
