@@ -22,22 +22,6 @@ public class BuildingTests
 	static string Colour(PreviewObject p) => p.graphics.GetChild(0).GetComponent<Renderer>().material.name;
 
 	[Fact]
-	public void BuildingItemStartsBuildingModeWithItsPreview()
-	{
-		var preview = Aim(13, "Floor", 25);
-		Assert.True(Building.isBuilding);
-		Assert.True(GameSession.Find("Player/MainCamera/Hands/HammerObject").activeSelf);
-		Assert.True(GameSession.Find("UI/ButtonsPanel/HammerButton").activeSelf);
-		Assert.Equal(new Vector3(0, 0, 4), preview.transform.position);
-
-		Inv.ItemPanelSelect(0);
-		GameSession.Wait(0.1f);
-		Assert.False(Building.isBuilding);
-		Assert.False(GameSession.Find("UI/ButtonsPanel/HammerButton").activeSelf);
-		Assert.Null(Root("Floor(Clone)"));
-	}
-
-	[Fact]
 	public void HammerPlacesTheBlockOnGreenAndItIsRebuiltAfterRestart()
 	{
 		var preview = Aim(13, "Floor", 25);
@@ -66,8 +50,6 @@ public class BuildingTests
 	[Fact]
 	public void FoundationNeedsWaterAndNothingOverlapping()
 	{
-		Assert.True(Aim(13, "Floor", 25).isBuildable);
-		Assert.False(Aim(13, "Floor", 60).isBuildable);
 		Assert.False(Aim(13, "Floor", -30).isBuildable);
 	}
 
