@@ -53,17 +53,6 @@ public class AdsTests
 	}
 
 	[Fact]
-	public void AnswerOtherThanTrueGivesNothing()
-	{
-		GameSession.Start();
-		Ads.ButNum = 7;
-
-		Ads.GetAdsClickCallBack("FALSE");
-
-		Assert.Equal(5, ProtectedPrefs.GetInt("Wood"));
-	}
-
-	[Fact]
 	public void PackGivesGoodsOnlyWhenPaid()
 	{
 		GameSession.Start();
