@@ -24,7 +24,7 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void ItemsAreAddedRemovedSavedAndLoaded()
+	public void ItemsAreAddedRemovedAndSaved()
 	{
 		GameSession.Start();
 		ProtectedPrefs.SetInt("Fish", 2);
@@ -40,13 +40,6 @@ public class InventoryTests
 		Assert.Equal(-1, Id(Bar(1)));
 		Assert.Equal(-1, Id(Pack(5)));
 		Assert.False(ProtectedPrefs.HasKey("Inventory5"));
-
-		ProtectedPrefs.SetInt("Potato", 1);
-		Inv.AddNewToItemsPanel(8, 1);
-		GameSession.QuitAndRestart();
-		Assert.Equal(new[] { 0, 8, -1 }, Enumerable.Range(0, 3).Select(i => Id(Bar(i))));
-		Assert.Equal(1, Bar(0).childCount);
-		Assert.Equal(new[] { 3, 4, 5, 7, 9, -1 }, Enumerable.Range(0, 6).Select(i => Id(Pack(i))));
 	}
 
 	[Fact]

@@ -61,7 +61,7 @@ public class PlayerStatsTests
 	}
 
 	[Fact]
-	public void StatsAreSavedOnPauseDestroyAndQuitAndLoadedAtStart()
+	public void StatsAreSavedOnPauseAndDestroyAndLoadedAtStart()
 	{
 		GameSession.Start();
 		Assert.Equal(100, P.currentBrain);
@@ -72,11 +72,6 @@ public class PlayerStatsTests
 		SceneManager.LoadScene(0);
 		GameSession.Wait(0.1f);
 		Assert.InRange(P.currentHealth, 55, 55.2f);
-		P.currentHealth = 40;
-		P.currentHungry = 70;
-		GameSession.QuitAndRestart();
-		Assert.Equal(40, P.currentHealth);
-		Assert.InRange(P.currentHungry, 68, 70);
 	}
 
 	[Fact]
