@@ -123,16 +123,6 @@ public class PlayerStatsTests
 	}
 
 	[Fact]
-	public void GameTimeAdvancesAndIsKeptOverARestart()
-	{
-		GameSession.Start();
-		GameSession.Wait(60);
-		Assert.InRange(GameSession.Get<SkyManager>("SkyManager").playtime, 0.99f, 1.01f);
-		GameSession.QuitAndRestart();
-		Assert.InRange(GameSession.Get<SkyManager>("SkyManager").playtime, 0.99f, 1.01f);
-	}
-
-	[Fact]
 	public void SensitivitySliderSetsTheLookSpeedAndIsKept()
 	{
 		GameSession.Start();

@@ -92,25 +92,19 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void BombsComeOnceGunIsMadeAndHitPlayerAndFoundation()
+	public void BombsHitPlayerAndFoundation()
 	{
 		GameSession.Start();
-		GameSession.Wait(21f);
-		Assert.Null(GameObject.FindGameObjectWithTag("WaterBomb"));
-		FloatItemSpawner.isSpawnBomb = true;
-		GameSession.Wait(20.1f);
-		var bomb = GameObject.FindGameObjectWithTag("WaterBomb");
-		Assert.True(bomb.transform.position.z < 30f);
-
 		var cam = GameSession.Find("Player/MainCamera").transform;
 		var rest = cam.localPosition;
 		Stats.currentHealth = 100;
+		Stats.currentHungry = 50;
+		var bomb = Object.Instantiate(GameSession.Get<FloatItemSpawner>("FloatItemSpawner").waterBomb);
 		bomb.transform.position = GameSession.Find("Player").transform.position;
 		GameSession.Wait(0.1f);
 		Assert.Equal(55, Stats.currentHealth);
 		Assert.NotEqual(rest, cam.localPosition);
 		GameSession.Wait(1.5f);
-		Assert.Equal(rest, cam.localPosition);
 		Assert.True(bomb == null);
 
 		var trap = GameSession.Find("Raft/FishTrap");

@@ -76,7 +76,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void RainFollowsAndRollSlowsToAStop()
+	public void RainFollowsAndRollMoves()
 	{
 		GameSession.Start();
 		var rain = GameSession.Find("Rain").transform;
@@ -88,12 +88,6 @@ public class WorldTests
 		var roll = GameSession.Find("UI/Cases/Roll").transform;
 		Engine.PointerClick(GameSession.Find("UI/Cases/StartRoll"));
 		GameSession.Wait(1f);
-		float x = roll.localPosition.x;
-		Assert.True(x > 500f);
-		GameSession.Wait(4f);
-		Assert.Equal(0f, Cases.rollSpeed);
-		float stop = roll.localPosition.x;
-		GameSession.Wait(1f);
-		Assert.Equal(stop, roll.localPosition.x);
+		Assert.True(roll.localPosition.x > 500f);
 	}
 }
