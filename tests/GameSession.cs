@@ -37,4 +37,15 @@ static class GameSession
 	public static GameObject Find(string path) => Engine.FindPath(path);
 
 	public static T Get<T>(string path) where T : Component => Engine.FindPath(path).GetComponent<T>();
+
+	/// <summary>The value of a field of any access level, looked up through the base classes.</summary>
+	public static object Field(object o, string name)
+	{
+		for (var t = o.GetType(); t != null; t = t.BaseType)
+		{
+			var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+			if (f != null) return f.GetValue(o);
+		}
+		return null;
+	}
 }

@@ -45,7 +45,7 @@ public class HookTests
 		GameSession.Wait(3);
 		var line = GameSession.Get<LineRenderer>("Player/MainCamera/Hands/Hook");
 		Assert.True(line.enabled);
-		Assert.True(Vector3.Distance(hook.position, ((System.Collections.Generic.List<Vector3>)Field(line, "points"))[1]) < 0.05f);
+		Assert.True(Vector3.Distance(hook.position, ((System.Collections.Generic.List<Vector3>)GameSession.Field(line, "points"))[1]) < 0.05f);
 
 		Inv.ResetButtons();
 		GameSession.Wait(0.1f);
@@ -161,15 +161,5 @@ public class HookTests
 		Inv.ItemPanelSelect(0);
 		GameSession.Wait(0.05f);
 		Assert.Null(Thrown("RodFloat(Clone)"));
-	}
-
-	static object Field(object o, string name)
-	{
-		for (var t = o.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-			if (f != null) return f.GetValue(o);
-		}
-		return null;
 	}
 }

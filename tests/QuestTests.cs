@@ -7,7 +7,7 @@ public class QuestTests
 {
 	static GameObject QuestButton => GameSession.Find("UI/ButtonsPanel/QuestButton");
 	static string Sentence => GameSession.Get<Text>("UI/DialogueBox/Sentence").text;
-	static bool IsOpen => ((Dictionary<string, bool>)Field(GameSession.Get<Animator>("UI/DialogueBox"), "bools"))["IsOpen"];
+	static bool IsOpen => ((Dictionary<string, bool>)GameSession.Field(GameSession.Get<Animator>("UI/DialogueBox"), "bools"))["IsOpen"];
 
 	[Fact]
 	public void DialogueTypesEachSentenceAndClosesAtNeedQuest()
@@ -61,19 +61,19 @@ public class QuestTests
 		ProtectedPrefs.SetInt("AnimalSkin", 29);
 		var player = GameSession.Find("Player").transform;
 		var start = player.position;
-		var glow = (List<string>)Field(GameSession.Get<MeshRenderer>("Raft/QuestZone").material, "keywords");
+		var glow = (List<string>)GameSession.Field(GameSession.Get<MeshRenderer>("Raft/QuestZone").material, "keywords");
 		var audio = GameSession.Get<AudioSource>("Raft/QuestZone/Zone");
 		player.position = new Vector3(-2, 0.75f, 2);
 		GameSession.Wait(0.1f);
 		Assert.Contains("_EMISSION", glow);
-		Assert.True((bool)Field(audio, "playing"));
+		Assert.True((bool)GameSession.Field(audio, "playing"));
 		Assert.Equal(24, ProtectedPrefs.GetInt("Quest"));
 		Assert.Equal(25, ProtectedPrefs.GetInt("NeedQuest"));
 
 		player.position = start;
 		GameSession.Wait(0.1f);
 		Assert.DoesNotContain("_EMISSION", glow);
-		Assert.False((bool)Field(audio, "playing"));
+		Assert.False((bool)GameSession.Field(audio, "playing"));
 
 		ProtectedPrefs.SetInt("AnimalSkin", 35);
 		player.position = new Vector3(-2, 0.75f, 2);
@@ -113,15 +113,5 @@ public class QuestTests
 		Engine.PointerDown(button);
 		GameSession.Wait(3.5f);
 		Assert.DoesNotContain(guides, g => g.activeSelf);
-	}
-
-	static object Field(object o, string name)
-	{
-		for (var t = o.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-			if (f != null) return f.GetValue(o);
-		}
-		return null;
 	}
 }
