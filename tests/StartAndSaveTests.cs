@@ -78,11 +78,12 @@ public class StartAndSaveTests
 	public void DeleteButtonRefundsRemovesAndUnsavesTheBlockInView()
 	{
 		GameSession.Start();
+		WeaponTests.Equip(62, "Crowbar");
 		GameSession.Find("Player").transform.position = new Vector3(0, 0.75f, 0);
 		GameSession.Find("Player/MainCamera").transform.rotation = Quaternion.Euler(90, 0, 0);
 		int wood = ProtectedPrefs.GetInt("Wood");
 
-		Sm.DeleteBlockButton();
+		WeaponTests.Press("CrowbarButton");
 		GameSession.Wait(0.1f);
 
 		Assert.Null(GameSession.Find("Floor(Clone)|0|0|0"));
@@ -95,10 +96,11 @@ public class StartAndSaveTests
 	public void DeleteButtonReachesOnlyThreeUnits()
 	{
 		GameSession.Start();
+		WeaponTests.Equip(62, "Crowbar");
 		GameSession.Find("Player").transform.position = new Vector3(0, 3, 0);
 		GameSession.Find("Player/MainCamera").transform.rotation = Quaternion.Euler(90, 0, 0);
 
-		Sm.DeleteBlockButton();
+		WeaponTests.Press("CrowbarButton");
 		GameSession.Wait(0.1f);
 
 		Assert.Equal(4, Saved().Length);

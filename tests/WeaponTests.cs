@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,14 +8,19 @@ public class WeaponTests
 	static Inventory Inv => GameSession.Get<Inventory>("GameController");
 	static PlayerStats Stats => GameSession.Get<PlayerStats>("Player");
 
-	// Puts the tool on bar slot 1 (the hook holds slot 0) and taps it.
+	// Puts the tool on the first free bar slot (the hook holds slot 0) and taps it.
 	internal static void Equip(int id, string key, int count = 1)
 	{
+		var bar = GameSession.Find("UI/ItemPanel").transform;
+		int slot = Enumerable.Range(0, bar.childCount).First(i => bar.GetChild(i).childCount == 0);
 		ProtectedPrefs.SetInt(key, count);
 		Inv.AddNewToItemsPanel(id, count);
-		Inv.ItemPanelSelect(1);
+		Inv.ItemPanelSelect(slot);
 		GameSession.Wait(0.05f);
 	}
+
+	// Taps a button of the buttons panel, as the player does.
+	internal static void Press(string button) => Engine.PointerClick(GameSession.Find("UI/ButtonsPanel/" + button));
 
 	// Places an object ahead of the camera (it looks along +z from (1, 1.35, 1)).
 	static void Ahead(string path, float z) => GameSession.Find(path).transform.position = new Vector3(1, 1.35f, 1 + z);
@@ -27,20 +33,20 @@ public class WeaponTests
 		Equip(11, "Spear");
 		Ahead("Island/Animal", 1f);
 		Ahead("Shark", 3f);
-		Inv.SpearAttack();
+		Press("SpearButton");
 		Assert.Equal(85, SharkAI.health);
 		Assert.Equal(100, animal.health);
 		Assert.NotNull(GameSession.Find("Blood(Clone)"));
 
 		Ahead("Shark", 8f);
-		Inv.SpearAttack();
+		Press("SpearButton");
 		Assert.Equal(85, animal.health);
 
 		Equip(2, "Axe");
-		Inv.AxeAttack();
+		Press("AxeButton");
 		Assert.Equal(77, animal.health);
 		Ahead("Shark", 3f);
-		Inv.AxeAttack();
+		Press("AxeButton");
 		Assert.Equal(77, SharkAI.health);
 	}
 
@@ -51,25 +57,24 @@ public class WeaponTests
 		Equip(63, "Rifle");
 		ProtectedPrefs.SetInt("Bullets", 5);
 		Inv.AddNewToItemsPanel(61, 5);
-		var rifle = GameSession.Get<Rifle>("Player/MainCamera/Hands/RifleObject");
 		Ahead("Shark", 5f);
 		Ahead("Island/Animal", 20f);
-		rifle.RifleFire();
+		Press("RifleButton");
 		Assert.Equal(3, ProtectedPrefs.GetInt("Bullets"));
 		Assert.Equal(50, SharkAI.health);
 
 		GameSession.Wait(2.5f);
-		rifle.RifleFire();
+		Press("RifleButton");
 		Assert.Equal(3, ProtectedPrefs.GetInt("Bullets"));
 
 		Ahead("Shark", 60f);
 		GameSession.Wait(0.6f);
-		rifle.RifleFire();
+		Press("RifleButton");
 		Assert.Equal(1, ProtectedPrefs.GetInt("Bullets"));
 		Assert.Equal(50, GameSession.Get<AnimalAI>("Island/Animal").health);
 
 		GameSession.Wait(3.1f);
-		rifle.RifleFire();
+		Press("RifleButton");
 		Assert.Equal(1, ProtectedPrefs.GetInt("Bullets"));
 	}
 
@@ -82,7 +87,7 @@ public class WeaponTests
 		Inv.AddNewToItemsPanel(61, 2);
 		var bomb = Object.Instantiate(GameSession.Get<FloatItemSpawner>("FloatItemSpawner").waterBomb);
 		bomb.transform.position = new Vector3(1, 1.35f, 6);
-		GameSession.Find("Player/MainCamera/Hands/RifleObject").GetComponent<Rifle>().RifleFire();
+		Press("RifleButton");
 		GameSession.Wait(0.05f);
 		Assert.False(ProtectedPrefs.HasKey("Bullets"));
 		Assert.Null(Inv.dHandler[61]);

@@ -31,13 +31,12 @@ public class WorldTests
 		var tree = Tree;
 		tree.transform.position = new Vector3(1, 0, 2);
 		WeaponTests.Equip(2, "Axe");
-		var inv = GameSession.Get<Inventory>("GameController");
-		for (int i = 0; i < 4; i++) inv.AxeAttack();
+		for (int i = 0; i < 4; i++) WeaponTests.Press("AxeButton");
 		Assert.Equal("Tree", tree.tag);
 		Assert.NotNull(GameObject.Find("WoodSparks(Clone)"));
 		GameSession.Wait(0.6f);
 		Assert.Null(GameObject.Find("WoodSparks(Clone)"));
-		inv.AxeAttack();
+		WeaponTests.Press("AxeButton");
 		Assert.Equal("TreeItem", tree.tag);
 		Assert.True(tree.GetComponent<Float>().enabled);
 		Assert.Equal("Coconut", GameObject.Find("CoconutFruit(Clone)").tag);
