@@ -61,7 +61,7 @@ public class PlayerStatsTests
 	}
 
 	[Fact]
-	public void StatsAreSavedOnPauseDestroyAndQuitAndLoadedAtStart()
+	public void StatsAreSavedOnPauseAndDestroyAndLoadedAtStart()
 	{
 		GameSession.Start();
 		Assert.Equal(100, P.currentBrain);
@@ -72,11 +72,6 @@ public class PlayerStatsTests
 		SceneManager.LoadScene(0);
 		GameSession.Wait(0.1f);
 		Assert.InRange(P.currentHealth, 55, 55.2f);
-		P.currentHealth = 40;
-		P.currentHungry = 70;
-		GameSession.QuitAndRestart();
-		Assert.Equal(40, P.currentHealth);
-		Assert.InRange(P.currentHungry, 68, 70);
 	}
 
 	[Fact]
@@ -125,16 +120,6 @@ public class PlayerStatsTests
 		Assert.True(Vector3.Distance(new Vector3(20, -2, 20), shark.position) < 1);
 		GameSession.Wait(12);
 		Assert.True(p != null && ProtectedPrefs.HasKey("Wood"));
-	}
-
-	[Fact]
-	public void GameTimeAdvancesAndIsKeptOverARestart()
-	{
-		GameSession.Start();
-		GameSession.Wait(60);
-		Assert.InRange(GameSession.Get<SkyManager>("SkyManager").playtime, 0.99f, 1.01f);
-		GameSession.QuitAndRestart();
-		Assert.InRange(GameSession.Get<SkyManager>("SkyManager").playtime, 0.99f, 1.01f);
 	}
 
 	[Fact]

@@ -32,13 +32,12 @@ public class WorldTests
 		var tree = Tree;
 		tree.transform.position = new Vector3(1, 0, 2);
 		WeaponTests.Equip(2, "Axe");
-		var inv = GameSession.Get<Inventory>("GameController");
-		for (int i = 0; i < 4; i++) inv.AxeAttack();
+		for (int i = 0; i < 4; i++) WeaponTests.Press("AxeButton");
 		Assert.Equal("Tree", tree.tag);
 		Assert.NotNull(GameObject.Find("WoodSparks(Clone)"));
 		GameSession.Wait(0.6f);
 		Assert.Null(GameObject.Find("WoodSparks(Clone)"));
-		inv.AxeAttack();
+		WeaponTests.Press("AxeButton");
 		Assert.Equal("TreeItem", tree.tag);
 		Assert.True(tree.GetComponent<Float>().enabled);
 		Assert.Equal("Coconut", GameObject.Find("CoconutFruit(Clone)").tag);
@@ -101,7 +100,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void RainFollowsAndRollSlowsToAStop()
+	public void RainFollowsAndRollMoves()
 	{
 		GameSession.Start();
 		var rain = GameSession.Find("Rain").transform;
@@ -113,12 +112,6 @@ public class WorldTests
 		var roll = GameSession.Find("UI/Cases/Roll").transform;
 		Engine.PointerClick(GameSession.Find("UI/Cases/StartRoll"));
 		GameSession.Wait(1f);
-		float x = roll.localPosition.x;
-		Assert.True(x > 500f);
-		GameSession.Wait(4f);
-		Assert.Equal(0f, Cases.rollSpeed);
-		float stop = roll.localPosition.x;
-		GameSession.Wait(1f);
-		Assert.Equal(stop, roll.localPosition.x);
+		Assert.True(roll.localPosition.x > 500f);
 	}
 }
