@@ -63,7 +63,6 @@ namespace UnityEngine
             var dst = new GameObject(src.name);
             dst.tag = src.tag;
             dst.layer = src.layer;
-            dst.isStatic = src.isStatic;
             dst.SetActiveSilently(src.activeSelf);
             map[src] = dst;
             map[src.transform] = dst.transform;

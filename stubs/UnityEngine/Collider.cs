@@ -14,7 +14,6 @@ namespace UnityEngine
     /// <summary>A collider is an axis-aligned box around the transform's point of center, sized by lossyScale ⊙ size; every shape is a box.</summary>
     public class Collider : Component
     {
-        bool isEnabled = true;
         public bool isTrigger;
         public Vector3 center = Vector3.zero;
         PhysicMaterial physicMaterial;
@@ -66,8 +65,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Takes part in physics: enabled, on an active scene object.</summary>
-        internal bool IsLive { get { return isEnabled && !IsDestroyed && gameObject.IsLive; } }
+        /// <summary>Takes part in physics: not destroyed, on an active scene object.</summary>
+        internal bool IsLive { get { return !IsDestroyed && gameObject.IsLive; } }
     }
 
     public class BoxCollider : Collider
@@ -97,11 +96,6 @@ namespace UnityEngine
         {
             var a0 = min; var a1 = max; var b0 = other.min; var b1 = other.max;
             return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z;
-        }
-
-        public Vector3 ClosestPoint(Vector3 p)
-        {
-            return Vector3.Min(Vector3.Max(p, min), max);
         }
 
         public override string ToString() { return "Center: " + center + ", Extents: " + extents; }

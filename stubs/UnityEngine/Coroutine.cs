@@ -14,25 +14,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    /// <summary>Waits while keepWaiting is true (checked once a frame).</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     /// <summary>A running coroutine: a stack of iterators (a yielded IEnumerator runs nested) and what it waits for.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
-        internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal double waitUntil = double.MinValue;
         internal Coroutine waitFor;
-        internal CustomYieldInstruction custom;
         internal bool done;
 
         internal Coroutine() { }
@@ -43,9 +31,9 @@ namespace UnityEngine
     {
         static readonly List<Coroutine> running = new List<Coroutine>();
 
-        public static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        public static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             running.Add(co);
             Advance(co);   // the first part runs at once, up to its first yield
@@ -73,7 +61,6 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y == null) return;
                 if (y is WaitForSeconds w) { co.waitUntil = Time.timeExact + w.seconds; return; }
-                if (y is CustomYieldInstruction c) { co.custom = c; return; }
                 if (y is Coroutine other) { co.waitFor = other; return; }
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 return;   // anything else: the next frame
@@ -90,7 +77,6 @@ namespace UnityEngine
         {
             if (co.waitUntil > Time.timeExact + 1e-6) return false;
             if (co.waitFor != null && !co.waitFor.done) return false;
-            if (co.custom != null && co.custom.keepWaiting) return false;
             return true;
         }
 
@@ -104,7 +90,6 @@ namespace UnityEngine
                 if (!Ready(co)) continue;
                 co.waitUntil = double.MinValue;
                 co.waitFor = null;
-                co.custom = null;
                 Advance(co);
             }
         }
@@ -146,10 +131,10 @@ namespace UnityEngine
             pending.Add(new Entry { owner = owner, method = method, due = Time.timeExact + time, rate = rate });
         }
 
-        public static void Cancel(MonoBehaviour owner, string method)
+        public static void Cancel(MonoBehaviour owner)
         {
             foreach (var e in pending)
-                if (ReferenceEquals(e.owner, owner) && (method == null || e.method == method)) e.cancelled = true;
+                if (ReferenceEquals(e.owner, owner)) e.cancelled = true;
             pending.RemoveAll(e => e.cancelled);
         }
 

@@ -53,13 +53,10 @@ namespace UnityEngine
 
         // ---- Resources ----
 
-        static string resourcesFolder;
-
-        /// <summary>The folder text assets are read from (default: the program's folder + "/Resources").</summary>
+        /// <summary>The folder text assets are read from: the program's folder + "/Resources".</summary>
         public static string ResourcesFolder
         {
-            get { return resourcesFolder ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
-            set { resourcesFolder = value; }
+            get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
         }
 
         /// <summary>Resources.Load(path) returns the asset (path without extension); a GameObject registered here becomes a prefab.</summary>
@@ -92,7 +89,7 @@ namespace UnityEngine
             Action build;
             if (!builders.TryGetValue(index, out build)) throw new ArgumentException("No scene registered with index " + index);
             pendingScene = -1;
-            World.DestroyScene(true);
+            World.DestroyScene();
             Coroutines.Clear();
             Invokes.Clear();
             Physics.Clear();
@@ -205,19 +202,19 @@ namespace UnityEngine
             ExecuteEvents.ExecuteHierarchy<IPointerUpHandler>(go, new PointerEventData(), (h, d) => h.OnPointerUp((PointerEventData)d));
         }
 
-        /// <summary>IPointerClickHandler: EventTrigger PointerClick entries, Button.onClick if interactable, Toggle.</summary>
+        /// <summary>IPointerClickHandler on go (or the nearest ancestor that has one), incl. EventTrigger PointerClick entries.</summary>
         public static void PointerClick(GameObject go)
         {
             if (!Usable(go, "PointerClick")) return;
             ExecuteEvents.ExecuteHierarchy<IPointerClickHandler>(go, new PointerEventData(), (h, d) => h.OnPointerClick((PointerEventData)d));
         }
 
-        /// <summary>OnBeginDrag/OnDrag on item's handlers, OnDrop on target's, OnEndDrag; pointerDrag is the dragged object.</summary>
+        /// <summary>OnBeginDrag/OnDrag on item's handlers, OnDrop on target's, OnEndDrag.</summary>
         public static void Drag(GameObject item, GameObject target)
         {
             if (!Usable(item, "Drag")) return;
             var dragged = ExecuteEvents.GetEventHandler<IDragHandler>(item) ?? ExecuteEvents.GetEventHandler<IBeginDragHandler>(item) ?? item;
-            var data = new PointerEventData { pointerDrag = dragged };
+            var data = new PointerEventData();
             ExecuteEvents.Execute<IBeginDragHandler>(dragged, data, (h, d) => h.OnBeginDrag((PointerEventData)d));
             ExecuteEvents.Execute<IDragHandler>(dragged, data, (h, d) => h.OnDrag((PointerEventData)d));
             if (!Object.IsNull(target) && target.activeInHierarchy)
@@ -226,7 +223,7 @@ namespace UnityEngine
                 ExecuteEvents.Execute<IEndDragHandler>(dragged, data, (h, d) => h.OnEndDrag((PointerEventData)d));
         }
 
-        // ---- Input and randomness ----
+        // ---- Input ----
 
         /// <summary>Input.GetAxis(name) returns this value until set again.</summary>
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }

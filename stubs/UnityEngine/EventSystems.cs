@@ -23,14 +23,12 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public GameObject pointerDrag { get; set; }
-        public Vector2 position { get; set; }
+        public Vector2 position { get; }
     }
 
     /// <summary>Base of the UI components.</summary>
     public class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 
     /// <summary>Runs its entries' callbacks for the events of their type that reach its object.</summary>
@@ -53,7 +51,6 @@ namespace UnityEngine.EventSystems
         public List<Entry> triggers
         {
             get { if (m_Delegates == null) m_Delegates = new List<Entry>(); return m_Delegates; }
-            set { m_Delegates = value; }
         }
 
         void Execute(EventTriggerType id, BaseEventData eventData)

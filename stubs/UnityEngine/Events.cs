@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
     /// <summary>A list of listeners called in the order they were added.</summary>
@@ -12,15 +11,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [SerializeField] internal List<Delegate> listeners = new List<Delegate>();
-    }
-
-    [Serializable]
-    public class UnityEvent : UnityEventBase
-    {
-        public void Invoke()
-        {
-            foreach (var l in listeners.ToArray()) ((UnityAction)l)();
-        }
     }
 
     [Serializable]

@@ -13,8 +13,6 @@ namespace UnityEngine
         string objectTag = "Untagged";
         readonly Transform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -35,7 +33,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return objectTag == tag; }
 
         public int layer { get; set; }
-        public bool isStatic { get; set; }
 
         public bool activeSelf { get { return active; } }
 
@@ -114,10 +111,6 @@ namespace UnityEngine
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
                 throw new ArgumentException("AddComponent asking for invalid type " + type.Name);
             if (type == typeof(Transform)) return transform;
-            // [RequireComponent] brings its components along first.
-            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (needed != null && GetComponent(needed) == null && !needed.IsAbstract) AddComponent(needed);
             var c = (Component)Activator.CreateInstance(type, true);
             World.Attach(this, c);
             World.SyncComponent(c);

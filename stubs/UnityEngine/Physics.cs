@@ -16,8 +16,8 @@ namespace UnityEngine
             rayDirection = direction.normalized;
         }
 
-        public Vector3 origin { get { return rayOrigin; } set { rayOrigin = value; } }
-        public Vector3 direction { get { return rayDirection; } set { rayDirection = value.normalized; } }
+        public Vector3 origin { get { return rayOrigin; } }
+        public Vector3 direction { get { return rayDirection; } }
         public override string ToString() { return "Origin: " + rayOrigin + ", Dir: " + rayDirection; }
     }
 
@@ -46,17 +46,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         int mask;
-
-        internal static readonly string[] names = new string[32];
-
-        static LayerMask()
-        {
-            names[0] = "Default";
-            names[1] = "TransparentFX";
-            names[2] = "Ignore Raycast";
-            names[4] = "Water";
-            names[5] = "UI";
-        }
 
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int i) { return new LayerMask { mask = i }; }
@@ -107,14 +96,14 @@ namespace UnityEngine
             if (dir.sqrMagnitude < 1e-12f) return false;
             float dist;
             Vector3 normal;
-            if (!SlabTest(c.bounds, origin, dir, out dist, out normal, false)) return false;
+            if (!SlabTest(c.bounds, origin, dir, out dist, out normal)) return false;
             if (dist > maxDistance) return false;
             hit = new RaycastHit { point = origin + dir * dist, normal = normal, distance = dist, collider = c };
             return true;
         }
 
-        /// <summary>Where a ray enters a box (slab test). A ray starting inside counts only when insideHits.</summary>
-        internal static bool SlabTest(Bounds b, Vector3 origin, Vector3 dir, out float distance, out Vector3 normal, bool insideHits)
+        /// <summary>Where a ray enters a box (slab test). A ray starting inside does not count.</summary>
+        internal static bool SlabTest(Bounds b, Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
         {
             distance = 0f;
             normal = Vector3.zero;
@@ -137,21 +126,13 @@ namespace UnityEngine
                 if (far < tExit) tExit = far;
             }
             if (tEnter > tExit || tExit < 0f) return false;
-            if (tEnter < 0f || enterAxis < 0)
-            {
-                if (!insideHits) return false;
-                distance = 0f;
-                normal = -dir;
-                return true;
-            }
+            if (tEnter < 0f || enterAxis < 0) return false;
             distance = tEnter;
             var n = Vector3.zero;
             n[enterAxis] = enterSign;
             normal = n;
             return true;
         }
-
-        // ---- Overlaps ----
 
         // ---- The frame's step ----
 
@@ -260,21 +241,7 @@ namespace UnityEngine
             if (self.IsDestroyed || !self.gameObject.IsLive) return;
             object arg;
             if (trigger) arg = other;
-            else
-            {
-                var rbSelf = self.attachedRigidbody;
-                var rbOther = other.IsDestroyed ? null : other.attachedRigidbody;
-                var vSelf = ReferenceEquals(rbSelf, null) ? Vector3.zero : rbSelf.velocity;
-                var vOther = ReferenceEquals(rbOther, null) ? Vector3.zero : rbOther.velocity;
-                var point = other.IsDestroyed ? self.bounds.center : self.bounds.ClosestPoint(other.bounds.center);
-                arg = new Collision
-                {
-                    collider = other,
-                    rigidbody = rbOther,
-                    relativeVelocity = vOther - vSelf,
-                    contacts = new[] { new ContactPoint { point = point, normal = (self.bounds.center - point).normalized, thisCollider = self, otherCollider = other } },
-                };
-            }
+            else arg = new Collision { collider = other, rigidbody = other.IsDestroyed ? null : other.attachedRigidbody };
             var targets = new List<GameObject> { self.gameObject };
             var body = self.attachedRigidbody;
             if (!ReferenceEquals(body, null) && !ReferenceEquals(body.gameObject, self.gameObject)) targets.Add(body.gameObject);

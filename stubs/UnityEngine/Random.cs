@@ -1,7 +1,7 @@
 // Part of a plain stand-in for the Unity engine, written from what the scripts call.
 namespace UnityEngine
 {
-    /// <summary>Random numbers (System.Random underneath; Engine.Seed makes runs repeatable).</summary>
+    /// <summary>Random numbers (System.Random underneath).</summary>
     public static class Random
     {
         static System.Random rng = new System.Random();

@@ -4,16 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>Art is a blank placeholder: textures, sprites, meshes and shaders only keep a name.</summary>
-    public class Texture : Object
-    {
-    }
-
+    /// <summary>Art is a blank placeholder: a sprite only keeps its name.</summary>
     public class Sprite : Object
-    {
-    }
-
-    public class Shader : Object
     {
     }
 
@@ -22,41 +14,24 @@ namespace UnityEngine
     {
         readonly string content;
 
-        public TextAsset() { content = ""; }
         public TextAsset(string text) { content = text ?? ""; }
 
         public string text { get { return content; } }
         public override string ToString() { return content; }
     }
 
-    /// <summary>Keeps a colour, named values and the shader keywords switched on.</summary>
+    /// <summary>Keeps the shader keywords switched on.</summary>
     public class Material : Object
     {
-        public Shader shader;
-        public Texture mainTexture;
-        public Vector2 mainTextureOffset;
-        public Vector2 mainTextureScale = Vector2.one;
-        public int renderQueue = 2000;
         [SerializeField] List<string> keywords = new List<string>();
-        [SerializeField] Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        [SerializeField] Dictionary<string, float> floats = new Dictionary<string, float>();
-        [SerializeField] Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
-        public Material() { colors["_Color"] = Color.white; }
+        public Material() { }
 
-        public Material(Material source) : this()
+        public Material(Material source)
         {
             if (ReferenceEquals(source, null)) return;
             name = source.name;
-            shader = source.shader;
-            mainTexture = source.mainTexture;
-            mainTextureOffset = source.mainTextureOffset;
-            mainTextureScale = source.mainTextureScale;
-            renderQueue = source.renderQueue;
             keywords = new List<string>(source.keywords);
-            colors = new Dictionary<string, Color>(source.colors);
-            floats = new Dictionary<string, float>(source.floats);
-            textures = new Dictionary<string, Texture>(source.textures);
         }
 
         public void EnableKeyword(string keyword) { if (!keywords.Contains(keyword)) keywords.Add(keyword); }

@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public static float time { get { return (float)timeExact; } }
         public static float deltaTime { get; private set; }
-        public static int frameCount { get; private set; }
 
         public static float timeScale
         {
@@ -23,7 +22,6 @@ namespace UnityEngine
             if (dt < 0f) dt = 0f;
             deltaTime = dt * scale;
             timeExact += deltaTime;
-            frameCount++;
         }
 
         internal static void Reset()
@@ -31,7 +29,6 @@ namespace UnityEngine
             scale = 1f;
             timeExact = 0;
             deltaTime = 0f;
-            frameCount = 0;
         }
     }
 }

@@ -1,6 +1,4 @@
 // Part of a plain stand-in for the Unity engine, written from what the scripts call.
-using System;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -42,58 +40,27 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>Base of the controls: interactable and the graphic it tints.</summary>
+    /// <summary>Base of the controls: interactable.</summary>
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-
-        public virtual bool IsInteractable() { return interactable; }
     }
 
-    /// <summary>Runs onClick when clicked while interactable.</summary>
+    /// <summary>A click on it stops here and runs nothing.</summary>
     public class Button : Selectable, IPointerClickHandler
     {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent { }
-
-        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            m_OnClick.Invoke();
-        }
+        public virtual void OnPointerClick(PointerEventData eventData) { }
     }
 
-    /// <summary>A value between minValue and maxValue; onValueChanged runs when it changes.</summary>
+    /// <summary>A value between 0 and 1.</summary>
     public class Slider : Selectable
     {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float> { }
-
-        [SerializeField] float m_MinValue;
-        [SerializeField] float m_MaxValue = 1f;
-        [SerializeField] bool m_WholeNumbers;
         [SerializeField] float m_Value;
-        [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
         public virtual float value
         {
             get { return m_Value; }
-            set { Set(value, true); }
-        }
-
-        void Set(float input, bool notify)
-        {
-            float v = Mathf.Clamp(input, Math.Min(m_MinValue, m_MaxValue), Math.Max(m_MinValue, m_MaxValue));
-            if (m_WholeNumbers) v = Mathf.Round(v);
-            if (v == m_Value) return;
-            m_Value = v;
-            if (notify) m_OnValueChanged.Invoke(v);
+            set { m_Value = Mathf.Clamp01(value); }
         }
     }
-}
-
-namespace UnityEngine
-{
 }

@@ -153,46 +153,43 @@ namespace UnityEngine
         public static void DestroyNow(Object obj)
         {
             if (Object.IsNull(obj)) return;
-            if (obj is GameObject go) DestroyGameObject(go, true);
+            if (obj is GameObject go) DestroyGameObject(go);
             else if (obj is Transform t) Debug.LogError("Destroying the transform component of " + t.name + " is not permitted. Destroy the GameObject instead.");
-            else if (obj is Component c) DestroyComponent(c, true);
+            else if (obj is Component c) DestroyComponent(c);
             else obj.destroyed = true;
         }
 
-        static void DestroyComponent(Component c, bool messages)
+        static void DestroyComponent(Component c)
         {
-            if (c is MonoBehaviour mb && messages)
+            if (c is MonoBehaviour mb)
             {
                 if (mb.enabledNotified) { mb.enabledNotified = false; Messages.Send(mb, "OnDisable"); }
                 if (mb.awakened) Messages.Send(mb, "OnDestroy");
             }
             c.destroyed = true;
             c.gameObject.components.Remove(c);
-            if (c is MonoBehaviour m2) { Coroutines.StopAll(m2); Invokes.Cancel(m2, null); }
+            if (c is MonoBehaviour m2) { Coroutines.StopAll(m2); Invokes.Cancel(m2); }
         }
 
-        public static void DestroyGameObject(GameObject go, bool messages)
+        public static void DestroyGameObject(GameObject go)
         {
             if (go.destroyed) return;
             go.transform.DetachFromParent();
             var subtree = new List<GameObject>();
             Collect(go, subtree);
-            if (messages)
-            {
-                foreach (var o in subtree)
-                    foreach (var c in o.components.ToArray())
-                        if (c is MonoBehaviour mb && mb.enabledNotified) { mb.enabledNotified = false; Messages.Send(mb, "OnDisable"); }
-                foreach (var o in subtree)
-                    foreach (var c in o.components.ToArray())
-                        if (c is MonoBehaviour mb && mb.awakened && !mb.destroyed) Messages.Send(mb, "OnDestroy");
-            }
+            foreach (var o in subtree)
+                foreach (var c in o.components.ToArray())
+                    if (c is MonoBehaviour mb && mb.enabledNotified) { mb.enabledNotified = false; Messages.Send(mb, "OnDisable"); }
+            foreach (var o in subtree)
+                foreach (var c in o.components.ToArray())
+                    if (c is MonoBehaviour mb && mb.awakened && !mb.destroyed) Messages.Send(mb, "OnDestroy");
             foreach (var o in subtree)
             {
                 o.destroyed = true;
                 foreach (var c in o.components)
                 {
                     c.destroyed = true;
-                    if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); Invokes.Cancel(mb, null); }
+                    if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); Invokes.Cancel(mb); }
                 }
             }
             objects.RemoveAll(o => o.destroyed);
@@ -204,15 +201,15 @@ namespace UnityEngine
             foreach (var child in go.transform.ChildList()) Collect(child.gameObject, into);
         }
 
-        /// <summary>Destroys every scene object (with OnDisable/OnDestroy when messages is true).</summary>
-        public static void DestroyScene(bool messages)
+        /// <summary>Destroys every scene object, with OnDisable/OnDestroy.</summary>
+        public static void DestroyScene()
         {
             // OnDestroy may make new objects: go round until none is left (a few rounds at most).
             for (int round = 0; round < 10; round++)
             {
                 bool any = false;
                 foreach (var go in objects.ToArray())
-                    if (!go.destroyed && !go.isAsset && ReferenceEquals(go.transform.parent, null)) { DestroyGameObject(go, messages); any = true; }
+                    if (!go.destroyed && !go.isAsset && ReferenceEquals(go.transform.parent, null)) { DestroyGameObject(go); any = true; }
                 if (!any) break;
             }
             destroys.Clear();
