@@ -255,17 +255,11 @@ namespace Example
 
         static string Prefs()
         {
-            var member = (MemberInfo)typeof(Engine).GetProperty("PrefsEntries", All) ?? typeof(Engine).GetMethod("PrefsEntries", All, null, System.Type.EmptyTypes, null);
-            if (member == null) return "error: the engine has no Engine.PrefsEntries (see /tmp/plan/engine-requests.txt)";
-            var entries = member is PropertyInfo p ? p.GetValue(null) : ((MethodInfo)member).Invoke(null, null);
             var lines = new List<string>();
-            foreach (var e in (IEnumerable)entries)
+            foreach (var e in Engine.PrefsEntries)
             {
-                var et = e.GetType();
-                var k = et.GetProperty("Key")?.GetValue(e);
-                var v = et.GetProperty("Value")?.GetValue(e);
-                string value = v is string str ? (str.Length > 40 ? str.Substring(0, 40) + "... (" + str.Length + " chars)" : str) : Format(v);
-                lines.Add(k != null ? k + " = " + value : e.ToString());
+                string value = e.Value is string str ? (str.Length > 40 ? str.Substring(0, 40) + "... (" + str.Length + " chars)" : str) : Format(e.Value);
+                lines.Add(e.Key + " = " + value);
             }
             return lines.Count == 0 ? "(no prefs)" : string.Join("\n", lines);
         }
