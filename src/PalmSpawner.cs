@@ -7,7 +7,7 @@ public class PalmSpawner : MonoBehaviour {
 	/// resumed by the tree itself. The 0.55 offset matches SpawnNewTree.
 	/// </summary>
 	private void Start() {
-		// 树不是荧光状态并且树的孩子数量小于两个
+		// 树桩的孩子数量小于两个（还没有树）就生成一棵树
 		if (transform.childCount < 2) {
 			var go = Instantiate(Resources.Load("Prefabs/PalmTreeNew"), transform.position + new Vector3(0,0.55f,0), Quaternion.identity) as GameObject;
 			go.transform.SetParent(transform);
