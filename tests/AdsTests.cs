@@ -7,6 +7,13 @@ public class AdsTests
 {
 	static AdsButtonCtrl Ads => GameSession.Get<AdsButtonCtrl>("GameController");
 
+	/// <summary>Presses the store's button for that reward (Reward0..8) or pack (Pack11..13), the store open.</summary>
+	static void Store(string button)
+	{
+		Engine.PointerClick(GameSession.Find("UI/ButtonsPanel/StoreButton"));
+		Engine.PointerClick(GameSession.Find("UI/StorePanel/" + button));
+	}
+
 	static int Held(int id) => Enumerable.Range(0, 20)
 		.Count(i => GameSession.Get<Slot>("UI/InventoryPanel/SlotsPanel/Slot" + i).item?.ID == id);
 
@@ -40,7 +47,7 @@ public class AdsTests
 		stats.currentThirst = 50;
 		Ads.OnHandleShowResultBut(0);
 		GameSession.Wait(0.1f);
-		Ads.OnHandleShowResultBut(7);
+		Store("Reward7");
 		GameSession.Wait(0.1f);
 		Ads.OnHandleShowResultBut(8);
 		GameSession.Wait(0.1f);
@@ -56,7 +63,7 @@ public class AdsTests
 	public void PackGivesGoodsOnlyWhenPaid()
 	{
 		GameSession.Start();
-		Ads.OnJiFeiMoneyAds(13);
+		Store("Pack13");
 		GameSession.Wait(0.1f);
 		Assert.False(ProtectedPrefs.HasKey("Portal"));
 
@@ -64,6 +71,22 @@ public class AdsTests
 
 		Assert.Equal(1, ProtectedPrefs.GetInt("Portal"));
 		Assert.Equal(1, Held(71));
+	}
+
+	[Fact]
+	public void AskingWhileAnAdIsPendingDropsItsAnswer()
+	{
+		GameSession.Start();
+		Store("Reward6");
+		Store("Pack13");
+		GameSession.Wait(0.1f);
+		Assert.False(ProtectedPrefs.HasKey("Portal"));
+		Assert.Equal(5, ProtectedPrefs.GetInt("BigWood"));
+
+		Store("Reward7");
+		Store("Reward7");
+		GameSession.Wait(0.1f);
+		Assert.Equal(25, ProtectedPrefs.GetInt("Wood"));
 	}
 
 	[Fact]

@@ -108,12 +108,15 @@ public class CraftingTests
 	}
 
 	[Fact]
-	public void GunStandingInTheSceneStartsTheBombsOnLoad()
+	public void GunRebuiltFromTheSaveStartsTheBombs()
 	{
 		GameSession.Start();
-		Engine.RegisterScene(0, () => { SceneBuilder.Build(); new GameObject("Gun").tag = "Gun"; });
-		Engine.LoadScene(0);
-		GameSession.Wait(3.1f);
+		GameSession.Get<SaveManager>("GameController").CreateNew("Gun", new Vector3(4, 0, 4), Vector3.zero);
+		GameSession.QuitAndRestart();
+		Assert.NotNull(GameSession.Find("Gun(Clone)|4|0|4"));
+		GameSession.Wait(2.9f);
+		Assert.False(FloatItemSpawner.isSpawnBomb);
+		GameSession.Wait(0.2f);
 		Assert.True(FloatItemSpawner.isSpawnBomb);
 	}
 

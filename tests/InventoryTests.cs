@@ -161,21 +161,33 @@ public class InventoryTests
 		Commands.Run("click UI/CraftsPanel/CloseButton");
 		Assert.False(Active("UI/CraftsPanel"));
 		Assert.True(Active("UI/ItemPanel") && Active("UI/ButtonsPanel"));
+		Commands.Run("click UI/ButtonsPanel/StoreButton");
+		Assert.True(Active("UI/StorePanel"));
+		Commands.Run("click UI/StorePanel/CloseButton");
+		Assert.False(Active("UI/StorePanel"));
+		Commands.Run("click UI/ButtonsPanel/PauseButton");
+		Assert.True(Active("UI/PausePanel") && GameSession.Get<GameMenu>("UI").pause);
+		Assert.Equal(0, Time.timeScale);
+		Commands.Run("click UI/PausePanel/ResumeButton");
+		Assert.False(Active("UI/PausePanel") || GameSession.Get<GameMenu>("UI").pause);
+		Assert.Equal(1, Time.timeScale);
 	}
 
 	[Fact]
 	public void AddHookOnlyWithoutOneAndBoatShowsPaddles()
 	{
 		GameSession.Start();
-		Inv.AddHook();
+		Commands.Run("click UI/ButtonsPanel/InventoryButton");
+		Commands.Run("click UI/InventoryPanel/AddHookButton");
 		Assert.Equal(-1, Id(Bar(1)));
 		Assert.Equal(Localization.GetText("HaveOne"), MessageArray.message.Last());
 		Inv.RemoveItem(0);
 		GameSession.Wait(0.05f);
-		Inv.AddHook();
+		Commands.Run("click UI/InventoryPanel/AddHookButton");
 		Assert.Equal(0, Id(Bar(0)));
 
-		Inv.BoatAnimation();
+		Commands.Run("click UI/InventoryPanel/CloseButton");
+		Commands.Run("click UI/ButtonsPanel/BoatButton");
 		Assert.True(Active("Player/MainCamera/Hands/BoatL") && Active("Player/MainCamera/Hands/BoatR"));
 		Assert.Equal("Boat", GameSession.Get<AnimationManager>("Player").animationState);
 	}

@@ -126,8 +126,9 @@ public class PlayerStatsTests
 	public void SensitivitySliderSetsTheLookSpeedAndIsKept()
 	{
 		GameSession.Start();
-		P.sensetiveSlider.value = 0.5f;
-		P.SensetiveChange();
+		Example.Commands.Run("click UI/ButtonsPanel/PauseButton");
+		Example.Commands.Run("slide UI/PausePanel/SensetiveSlider 0.5");
+		Example.Commands.Run("click UI/PausePanel/ResumeButton");
 		Assert.Equal(0.5f, MouseLook.Sensitivity);
 		Example.Commands.Run("look 10 0");
 		Assert.Equal(5, Camera.main.transform.localEulerAngles.y, 3);

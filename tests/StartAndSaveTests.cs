@@ -75,12 +75,16 @@ public class StartAndSaveTests
 	}
 
 	[Fact]
-	public void DeleteButtonRefundsRemovesAndUnsavesTheBlockInView()
+	public void DeleteNeedsTheCrowbarAndRefundsRemovesAndUnsavesTheBlockInView()
 	{
 		GameSession.Start();
-		WeaponTests.Equip(62, "Crowbar");
 		GameSession.Find("Player").transform.position = new Vector3(0, 0.75f, 0);
 		GameSession.Find("Player/MainCamera").transform.rotation = Quaternion.Euler(90, 0, 0);
+		// Without the crowbar in hand there is no delete button to press.
+		Assert.Null(GameSession.Find("UI/ButtonsPanel/DeleteButton"));
+		WeaponTests.Press("CrowbarButton");
+		Assert.NotNull(GameSession.Find("Floor(Clone)|0|0|0"));
+		WeaponTests.Equip(62, "Crowbar");
 		int wood = ProtectedPrefs.GetInt("Wood");
 
 		WeaponTests.Press("CrowbarButton");

@@ -1,5 +1,7 @@
 // Part of a plain stand-in for the Unity engine, written from what the scripts call.
+using System;
 using UnityEngine.EventSystems;
+using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
@@ -52,17 +54,27 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData) { }
     }
 
-    /// <summary>A value between 0 and 1.</summary>
+    /// <summary>A value between 0 and 1; onValueChanged runs when it changes.</summary>
     public class Slider : Selectable
     {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float> { }
+
         [SerializeField] float m_Value;
+        [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } }
 
         public virtual float value
         {
             get { return m_Value; }
-            set { m_Value = Mathf.Clamp01(value); }
+            set
+            {
+                float v = Mathf.Clamp01(value);
+                if (v == m_Value) return;
+                m_Value = v;
+                m_OnValueChanged.Invoke(v);
+            }
         }
     }
 }
