@@ -1,3 +1,4 @@
+using Example;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -25,17 +26,23 @@ public class AdsTests
 		Engine.Log = log;
 		try
 		{
-			Ads.OnSetMenuBut();
-			Ads.OnStoreMenuBut();
-			Ads.OnBuildMenuBut();
-			Ads.OnPackMenuBut();
-			Ads.OnTaskAdsBut();
-			Ads.OnPauseAdsBut();
+			// Each menu's own ad button, its menu open.
+			foreach (var (open, menu, close) in new[] {
+				("StoreButton", "StorePanel", "StorePanel/CloseButton"), ("CraftsButton", "CraftsPanel", "CraftsPanel/CloseButton"),
+				("InventoryButton", "InventoryPanel", "InventoryPanel/CloseButton"), ("QuestButton", "DialogueBox", null),
+				("PauseButton", "PausePanel", "PausePanel/ResumeButton") })
+			{
+				Commands.Run("click UI/ButtonsPanel/" + open);
+				Commands.Run("click UI/" + menu + "/AdsButton");
+				if (close != null) Commands.Run("click UI/" + close);
+			}
+			Commands.Run("click UI/ButtonsPanel/AdsButton");
 			GameSession.Wait(0.1f);
 		}
 		finally { Engine.Log = null; }
 
-		Assert.Contains("点击暂停按钮的广告", log.ToString());
+		foreach (var menu in new[] { "商店", "制造", "背包", "任务", "暂停" })
+			Assert.Contains("点击" + menu + "按钮的广告", log.ToString());
 		Assert.DoesNotContain("SDK:", log.ToString());
 	}
 
