@@ -161,7 +161,6 @@ namespace Example
             palmCollider.material = new PhysicMaterial { staticFriction = 0.55f };   // a wood surface
             var palmBody = palm.AddComponent<Rigidbody>();
             palmBody.isKinematic = true;
-            palmBody.useGravity = false;
             palm.AddComponent<AudioSource>();
             palm.AddComponent<Float>().enabled = false;                  // a felled tree floats
             var tree = palm.AddComponent<PalmTree>();

@@ -44,9 +44,7 @@ public class WorldTests
 		// The felled palm floats until it is picked: a log, and its stand grows a new tree.
 		GameSession.Wait(5.1f);
 		Assert.True(tree != null);
-		// The player goes to it; a coconut dropped within reach may be picked first.
-		GameSession.Find("Player").transform.position = tree.transform.position + new Vector3(0, 0.75f, 0);
-		GameSession.Wait(0.1f);
+		// Picked from where the player chopped it; a coconut dropped within reach may be picked first.
 		for (int i = 0; i < 3 && tree != null; i++) Engine.PointerClick(GameSession.Find("UI/ButtonsPanel/PickButton"));
 		Assert.True(tree == null);
 		Assert.Equal(6, ProtectedPrefs.GetInt("BigWood"));
