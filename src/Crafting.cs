@@ -402,6 +402,8 @@ public class Crafting : MonoBehaviour {
 					lockPanel.SetActive (false);
 					ProtectedPrefs.SetInt ("Quest", 5);
 					ProtectedPrefs.SetInt ("NeedQuest", 8);
+				} else if (crafts [i].prefsTag == "Gun") {
+					Invoke("InvokeWaterBombTimer", 3);
 				}
 				
 				inventoryManager.AddNewItemInInventory(crafts[i].inventoryID, 1);

@@ -66,6 +66,8 @@ public class FishingRod : MonoBehaviour {
 		// A float 8 or more units from the player ends the cast.
 		if (fl != null && Vector3.Distance(tPlayer.position, 
 			fl.position) >= 8) {
+			timer = 0;
+			fishButton.SetActive (false);
 			Destroy (fl.gameObject);
 			animationManager.animationState = animationManager.FishGet;
 		}

@@ -437,11 +437,13 @@ public class Inventory : MonoBehaviour
                     break;
                 case 11:
                     // 长矛按钮
+                    // Selecting the equipped spear again puts it away; read before ResetButtons.
+                    bool spearEquipped = spearButton.activeSelf && spearIndex == 1;
                     ResetButtons();
                     // Records which spear SpearAttack should show and how much damage it deals.
                     spearIndex = 1;
                     spearButton.transform.GetChild(0).GetComponent<Image>().sprite = spearDefault;
-                    if (spearButton.activeSelf == true)
+                    if (spearEquipped)
                     {
                         spearButton.SetActive(false);
                         spearObject.SetActive(false);
@@ -685,12 +687,13 @@ public class Inventory : MonoBehaviour
                     break;
                 case 32:
                     // 火把
+                    // Using the torch while it is lit puts it out. It is read before ResetButtons
+                    // hides the object.
+                    bool torchLit = torchObject.activeSelf;
                     ResetButtons();
-                    // Using the torch while it is lit puts it out. ResetButtons has already hidden
-                    // the object by this point, so the check reads the state after the reset.
                     if (ProtectedPrefs.GetInt("Torch") >= 1)
                     {
-                        if (torchObject.activeSelf)
+                        if (torchLit)
                         {
                             torchObject.SetActive(false);
                         }
@@ -757,10 +760,11 @@ public class Inventory : MonoBehaviour
                     break;
                 // 万圣节道具 长矛
                 case 42:
+                    bool booEquipped = spearButton.activeSelf && spearIndex == 2;
                     ResetButtons();
                     spearIndex = 2;
                     spearButton.transform.GetChild(0).GetComponent<Image>().sprite = spearHalloween;
-                    if (spearButton.activeSelf == true)
+                    if (booEquipped)
                     {
                         spearButton.SetActive(false);
                         spearObject.SetActive(false);
@@ -1238,14 +1242,14 @@ public class Inventory : MonoBehaviour
         }
     }
     /// <summary>
-    /// Unlike LoadInventory, this loads even into bar slots that are already filled. On the first
-    /// run, that includes the slot holding the starter hook.
+    /// Like LoadInventory, this skips bar slots that are already filled, such as the one holding
+    /// the starter hook on the first run.
     /// </summary>
     public void LoadItemsPanel()
     {
         for (int i = 0; i < itemPanel.childCount; i++)
         {
-            if (ProtectedPrefs.HasKey("ItemsPanelSlot" + i))
+            if (ProtectedPrefs.HasKey("ItemsPanelSlot" + i) && itemPanel.GetChild(i).childCount == 0)
             {
                 GameObject gm = Instantiate(itemsPrefabs[ProtectedPrefs.GetInt("ItemsPanelSlot" + i)], Vector2.zero, Quaternion.identity);
                 gm.transform.SetParent(itemPanel.GetChild(i));

@@ -137,7 +137,7 @@ public class PalmTree : MonoBehaviour {
 				_coconutTimer -= Time.deltaTime;
 
 				//倒计时结束, 恢复为正常物体
-				if(_coconutTimer < _coconutTimer / 3)
+				if(_coconutTimer < coconutTimer / 3)
 				{
 					for(int i = 0; i < coconuts.Length; i++)
 					{
@@ -178,7 +178,7 @@ public class PalmTree : MonoBehaviour {
 			// Clearing isKinematic makes the fall run only once. Chops after that do nothing here.
 			GetComponent<Rigidbody>().isKinematic = false;
             GetComponent<Float>().enabled = true;
-            GetComponent<Rigidbody>().AddForce(Vector3.forward * Random.Range(-1, 1), ForceMode.Impulse);      //给往哪个方向倒下
+            GetComponent<Rigidbody>().AddForce(Vector3.forward * Random.Range(-1, 2), ForceMode.Impulse);      //给往哪个方向倒下
             gameObject.tag = "TreeItem";
 
             //倒树声音

@@ -28,6 +28,10 @@ public class Rifle : MonoBehaviour {
 	/// </summary>
 	void Update(){
 		if (isActive) {
+			// The muzzle flash shown by the shot goes once a frame has passed.
+			if (timer > 0f) {
+				flash.SetActive (false);
+			}
 			timer += Time.deltaTime;
 			if (timer > length) {	
 				timer = 0f;
@@ -73,7 +77,6 @@ public class Rifle : MonoBehaviour {
 					Instantiate (sparks, hit.point, sparks.transform.rotation);
 				}
 			}
-			flash.SetActive (false);
 			isActive = true;
 			animationManager.animationState = animationManager.Shoot;
 		}

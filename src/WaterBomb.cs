@@ -45,6 +45,7 @@ public class WaterBomb : MonoBehaviour
     { //04
         CameraShake.Shake(0.5f, 0.5f, CameraShake.ShakeMode.XYZ); //05
         bombFx.SetActive(true); //06
+        GetComponent<Collider>().enabled = false;
         meshBomb.enabled = false; //07
         // The 1.5 second delay lets the effect finish before the object goes away.
         Destroy(gameObject, 1.5f); //08

@@ -149,15 +149,19 @@ public class HookTests
 	[Fact]
 	public void CastEndsWhenTheFloatIsFarOrTheRodPutAway()
 	{
-		CastRod();
+		var fishButton = CastRod();
+		GameSession.Wait(20);
+		Assert.True(fishButton.activeSelf);
 		GameSession.Find("Player").transform.position = new Vector3(1, 0.75f, -20);
 		GameSession.Wait(0.05f);
 		Assert.Null(Thrown("RodFloat(Clone)"));
+		Assert.False(fishButton.activeSelf);
 
 		Inv.ItemPanelSelect(0);
 		Inv.ItemPanelSelect(1);
 		GameSession.Wait(0.5f);
 		Assert.NotNull(Thrown("RodFloat(Clone)"));
+		Assert.False(fishButton.activeSelf);
 		Inv.ItemPanelSelect(0);
 		GameSession.Wait(0.05f);
 		Assert.Null(Thrown("RodFloat(Clone)"));

@@ -15,6 +15,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool isTrigger;
+        public bool enabled = true;
         public Vector3 center = Vector3.zero;
         PhysicMaterial physicMaterial;
 
@@ -65,8 +66,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Takes part in physics: not destroyed, on an active scene object.</summary>
-        internal bool IsLive { get { return !IsDestroyed && gameObject.IsLive; } }
+        /// <summary>Takes part in physics: enabled, not destroyed, on an active scene object.</summary>
+        internal bool IsLive { get { return enabled && !IsDestroyed && gameObject.IsLive; } }
     }
 
     public class BoxCollider : Collider
