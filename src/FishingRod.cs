@@ -30,7 +30,7 @@ public class FishingRod : MonoBehaviour {
 	private void Update () {
 		if (fishing) { // В начале рыбалки - Бросок нити
 			fl = Instantiate (floatPrefab, transform.
-				position, tPlayer.rotation) as Transform;
+				position, tPlayer.rotation);
 			fl.GetComponent<Rigidbody> ().AddForce (tPlayer.forward * 7, ForceMode.Impulse);
 			fishing = false;
 		} else { // Попытка словить рыбу

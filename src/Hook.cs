@@ -43,11 +43,11 @@ public class Hook : MonoBehaviour
 		{
 			if (hookType == 0)
 			{
-				if (hookPower < (float)HookLevel.lvl)
+				if (hookPower < HookLevel.lvl)
 				{
 					hookPower += 7f * Time.deltaTime;
 				}
-				powerImage.fillAmount = hookPower / (float)HookLevel.lvl;
+				powerImage.fillAmount = hookPower / HookLevel.lvl;
 			}
 			else if (hookType == 1)
 			{
@@ -74,15 +74,15 @@ public class Hook : MonoBehaviour
 				{
 					if (hookType == 0)
 					{
-						hookInstance = Object.Instantiate(hookPrefab, base.transform.position, base.transform.rotation);
+						hookInstance = Instantiate(hookPrefab, transform.position, transform.rotation);
 					}
 					else if (hookType == 1)
 					{
-						hookInstance = Object.Instantiate(hookDevil, base.transform.position, base.transform.rotation);
+						hookInstance = Instantiate(hookDevil, transform.position, transform.rotation);
 					}
 					// The impulse is scaled by the charged power, so a cap of 10 throws harder
 					// than one of 8.
-					hookInstance.GetComponent<Rigidbody>().AddForce((cam.forward + base.transform.up) * hookPower, ForceMode.Impulse);
+					hookInstance.GetComponent<Rigidbody>().AddForce((cam.forward + transform.up) * hookPower, ForceMode.Impulse);
 					animationManager.animationState = animationManager.HookDrop;
 					// Blocks a new charge until the hook is gone and the button is released.
 					cantHook = true;
@@ -102,12 +102,12 @@ public class Hook : MonoBehaviour
 				Float.hookSpeed = 7;
 			}
 			linerenderer.enabled = true;
-			linerenderer.SetPosition(0, base.transform.position);
+			linerenderer.SetPosition(0, transform.position);
 			linerenderer.SetPosition(1, hookInstance.position);
 			// Hiding the cast button removes the hook that is out.
 			if (!hookButton.activeSelf)
 			{
-				Object.Destroy(hookInstance.gameObject);
+				Destroy(hookInstance.gameObject);
 			}
 		}
 		else if (cantHook && !hooking)

@@ -322,8 +322,8 @@ public class Inventory : MonoBehaviour
                 {
                     // The decal is pushed 0.001 along the normal so it sits just off the bark. It
                     // is parented to the tree and destroyed after 0.5 seconds.
-                    Transform g = Instantiate(woodHit, hit.point + hit.normal * 0.001f, q) as Transform;
-                    g.transform.parent = hit.transform;
+                    Transform g = Instantiate(woodHit, hit.point + hit.normal * 0.001f, q);
+                    g.parent = hit.transform;
                     Destroy(g.gameObject, 0.5f);
                     Instantiate(woodSparks, hit.point + hit.normal * 0.01f, q);
                 }

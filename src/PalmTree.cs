@@ -125,7 +125,7 @@ public class PalmTree : MonoBehaviour {
 				{
 					// The offset runs from 0 to coconutSpawnRange on x and z and from 0 to 0.1
 					// upward.
-					coconuts[i] = Instantiate(coconutPrefab, coconutSpawnPoint.position + new Vector3(Random.Range(0f, coconutSpawnRange), Random.Range(0f, 0.1f), Random.Range(0f, coconutSpawnRange)), Quaternion.identity) as GameObject;        
+					coconuts[i] = Instantiate(coconutPrefab, coconutSpawnPoint.position + new Vector3(Random.Range(0f, coconutSpawnRange), Random.Range(0f, 0.1f), Random.Range(0f, coconutSpawnRange)), Quaternion.identity);
 				}
 
 				// Every spawn restarts the countdown from coconutTimer.

@@ -361,7 +361,7 @@ public class PlayerStats : SaveManager
 		// 30 shows 0 years, 1 day and 6 hours.
 		days = (int)skm.playtime / 24 % 365;
 		hours = (int)skm.playtime % 24;
-		minutes = (float)(skm.playtime / 0.0167f % 60);
+		minutes = skm.playtime / 0.0167f % 60;
 
 		//你能活多长时间总结
 		#region

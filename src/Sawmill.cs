@@ -44,7 +44,7 @@ public class Sawmill : MonoBehaviour {
 				progressUi.fillAmount = progressValue;
 				isCompleted = false;
 				if(progressValue > 0f && progressValue < 1f){
-					item = Instantiate(logSlotUI, Vector2.zero, Quaternion.identity) as GameObject;
+					item = Instantiate(logSlotUI, Vector2.zero, Quaternion.identity);
 					item.transform.parent = logSlot;
 					item.transform.localPosition = Vector3.zero;
 					item.transform.localScale = Vector3.one;
@@ -113,7 +113,7 @@ public class Sawmill : MonoBehaviour {
 					// The dropped log is swapped for a placeholder, and the slot is disabled so it
 					// cannot be dragged back out.
 					Destroy (logSlot.GetChild(0).gameObject);
-					item = Instantiate (logSlotUI, Vector2.zero, Quaternion.identity) as GameObject;
+					item = Instantiate (logSlotUI, Vector2.zero, Quaternion.identity);
 					item.transform.parent = logSlot;
 					item.transform.localPosition = Vector3.zero;
 					item.transform.localScale = Vector3.one;
@@ -143,7 +143,7 @@ public class Sawmill : MonoBehaviour {
 			// If the player holds no wood, a wood item is placed in the slot with its child hidden
 			// until the planks are taken.
 			if (newitem == null && ProtectedPrefs.GetInt ("Wood") <= 0) {
-				newitem = Instantiate (deskUI, Vector3.zero, Quaternion.identity) as GameObject;
+				newitem = Instantiate (deskUI, Vector3.zero, Quaternion.identity);
 				newitem.transform.GetChild (0).gameObject.SetActive(false);
 				newitem.transform.parent = logSlot;
 				newitem.transform.localPosition = Vector3.zero;

@@ -58,7 +58,7 @@ public class WaterFilter : MonoBehaviour
                 {
                     // Rebuilds the sea water placeholder so Update sees a running batch and does
                     // not take another item from the inventory.
-                    item = Instantiate(seaWater, Vector2.zero, Quaternion.identity) as GameObject;
+                    item = Instantiate(seaWater, Vector2.zero, Quaternion.identity);
                     item.transform.SetParent(waterSlot);
                     item.transform.localPosition = Vector3.zero;
                     item.transform.localScale = Vector3.one;
@@ -150,7 +150,7 @@ public class WaterFilter : MonoBehaviour
                     // disabled so it cannot be dragged out during filtering.
                     Destroy(waterSlot.GetChild(0).gameObject);
 
-                    item = Instantiate(seaWater, Vector2.zero, Quaternion.identity) as GameObject;
+                    item = Instantiate(seaWater, Vector2.zero, Quaternion.identity);
                     item.transform.SetParent(waterSlot);
                     item.transform.localPosition = Vector3.zero;
                     item.transform.localScale = Vector3.one;
@@ -184,7 +184,7 @@ public class WaterFilter : MonoBehaviour
             // raised further down.
             if (newitem == null && ProtectedPrefs.GetInt("WaterClear") <= 0)
             {
-                newitem = Instantiate(cleanWater, Vector3.zero, Quaternion.identity) as GameObject;
+                newitem = Instantiate(cleanWater, Vector3.zero, Quaternion.identity);
                 newitem.transform.GetChild(0).gameObject.SetActive(false);
                 newitem.transform.SetParent(waterSlot);
                 newitem.transform.localPosition = Vector3.zero;
