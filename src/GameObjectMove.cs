@@ -20,8 +20,7 @@ public class GameObjectMove : MonoBehaviour
 
         // PlayerPrefs.GetInt returns 0 for a missing key, so the object moves until "OverGuide" is
         // stored as non-zero.
-        int zero = PlayerPrefs.GetInt("OverGuide");
-        if (zero == 0)
+        if (PlayerPrefs.GetInt("OverGuide") == 0)
         {
             if (moveRightLeft || moveLeftRight)
             {

@@ -9,8 +9,7 @@ public class HookHandler : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 		{
 			// The static flag is read by Hook every frame to charge power or cast.
 			Hook.hooking = true;
-			int overGuide = PlayerPrefs.GetInt("OverGuide");
-			if (overGuide == 0)
+			if (PlayerPrefs.GetInt("OverGuide") == 0)
 			{
 				Invoke("ShowNextGuide", 3f);
 			}

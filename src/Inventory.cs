@@ -358,8 +358,7 @@ public class Inventory : MonoBehaviour
                     ResetButtons();
                     // The tutorial advances only while OverGuide is still 0. That flag is kept in
                     // plain PlayerPrefs, not in ProtectedPrefs.
-                    var tutorCur = PlayerPrefs.GetInt("OverGuide");
-                    if (tutorCur == 0)
+                    if (PlayerPrefs.GetInt("OverGuide") == 0)
                     {
                         Tutorial.instance.OnShowNextGuide();
                     }

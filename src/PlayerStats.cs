@@ -399,8 +399,7 @@ public class PlayerStats : SaveManager
         }
 
         //保存至放置机关中
-        Save save = new Save();
-        save = LoadData<Save>("MapBuilds");
+        Save save = LoadData<Save>("MapBuilds");
         SaveData("MapBuilds", save);
 
 		// Only the keys written below survive: the HealthyGame flag, score, sensitivity, hook
@@ -432,7 +431,7 @@ public class PlayerStats : SaveManager
         StopAllCoroutines();
         goPanel.transform.GetChild(2).gameObject.SetActive(false);
         overGameText.enabled = false;
-        goPanel.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f); ;
+        goPanel.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
         gameOver = false;
         goPanel.SetActive(false);
 

@@ -15,7 +15,7 @@ public class Portal : MonoBehaviour {
     void Awake () 
 	{
 		//读取小岛
-		go = GameObject.FindGameObjectWithTag("Island").gameObject;
+		go = GameObject.FindGameObjectWithTag("Island");
 	}
 
     //启用

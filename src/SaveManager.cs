@@ -69,16 +69,14 @@ public class SaveManager : BinarySerializer{
 	{		
 		float[] objectPos = { _pos.x, _pos.y, _pos.z };
 		float[] objectRot = { _rot.x, _rot.y, _rot.z };
-		Save sv = new Save();
-		sv = this.LoadData<Save> ("MapBuilds");
+		Save sv = LoadData<Save> ("MapBuilds");
 		sv.savedObjects.Add(new Info(){name = _name, pos = objectPos, rot = objectRot});
 		SaveData ("MapBuilds", sv);
 	}
 	public void RemoveElement(string _nameBlock, Vector3 _pos){
 		// Keeps the text before the first "(", so "Floor(Clone)" matches the saved name "Floor".
 		string nameOb = _nameBlock.Split (char.Parse ("("))[0];
-		Save sv = new Save();
-		sv = this.LoadData<Save> ("MapBuilds");
+		Save sv = LoadData<Save> ("MapBuilds");
 		// Goes backwards so RemoveAt skips no entries. Every entry with the same name and position
 		// is removed.
 		for (int i = sv.savedObjects.Count - 1; i >= 0; i--) {
