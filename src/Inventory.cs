@@ -152,9 +152,9 @@ public class Inventory : MonoBehaviour
             {
                 if (slotsPanel.GetChild(i).childCount == 0 && added == true)
                 {
-                    GameObject gm = Instantiate(itemsPrefabs[_id], Vector2.zero, Quaternion.identity);
-                    gm.transform.SetParent(slotsPanel.GetChild(i));
-                    gm.transform.localScale = Vector3.one;
+                    GameObject item = Instantiate(itemsPrefabs[_id], Vector2.zero, Quaternion.identity);
+                    item.transform.SetParent(slotsPanel.GetChild(i));
+                    item.transform.localScale = Vector3.one;
                     slotsPanel.GetChild(i).GetComponent<Slot>().SetBackgroundState(true);
                     dHandlerUpdate();
                     print("Add to inventory: " + itemsPrefabs[_id].name + " id: " + _id + " count: " + _count + " Slot: " + i);
@@ -175,9 +175,9 @@ public class Inventory : MonoBehaviour
         {
             if (itemPanel.GetChild(i).childCount == 0)
             {
-                GameObject gm = Instantiate(itemsPrefabs[_id], Vector2.zero, Quaternion.identity);
-                gm.transform.SetParent(itemPanel.GetChild(i));
-                gm.transform.localScale = Vector3.one;
+                GameObject item = Instantiate(itemsPrefabs[_id], Vector2.zero, Quaternion.identity);
+                item.transform.SetParent(itemPanel.GetChild(i));
+                item.transform.localScale = Vector3.one;
                 itemPanel.GetChild(i).GetComponent<Slot>().SetBackgroundState(true);
                 dHandlerUpdate();
                 return true;
@@ -241,8 +241,8 @@ public class Inventory : MonoBehaviour
             // slot.
             if (ProtectedPrefs.HasKey("Inventory" + i) && slotsPanel.GetChild(i).childCount == 0)
             {
-                GameObject gm = Instantiate(itemsPrefabs[ProtectedPrefs.GetInt("Inventory" + i)], Vector2.zero, Quaternion.identity);
-                gm.transform.SetParent(slotsPanel.GetChild(i));
+                GameObject item = Instantiate(itemsPrefabs[ProtectedPrefs.GetInt("Inventory" + i)], Vector2.zero, Quaternion.identity);
+                item.transform.SetParent(slotsPanel.GetChild(i));
             }
         }
     }
@@ -284,10 +284,10 @@ public class Inventory : MonoBehaviour
     private void WeaponAttack(int dmg)
     {
         // 射线检测
-        Vector3 cnn = Camera.main.transform.TransformDirection(Vector3.forward);
+        Vector3 forward = Camera.main.transform.TransformDirection(Vector3.forward);
         RaycastHit hit;
         // spear 长矛。检测鲨鱼，距离5f
-        if (Physics.Raycast(spearObject.transform.position, cnn, out hit, 5f, 1 << 12))
+        if (Physics.Raycast(spearObject.transform.position, forward, out hit, 5f, 1 << 12))
         {
             SharkAI.health -= dmg;
             SharkAI.spearCount++;
@@ -298,7 +298,7 @@ public class Inventory : MonoBehaviour
             }
         }
         // 检测Default层的东西   条件：1.2f距离
-        else if (Physics.Raycast(cam.position, cnn, out hit, 1.2f, 1))
+        else if (Physics.Raycast(cam.position, forward, out hit, 1.2f, 1))
         {
             if (hit.transform.tag == "Enemy")
             {
@@ -310,7 +310,7 @@ public class Inventory : MonoBehaviour
                 }
             }
         }
-        else if (Physics.Raycast(cam.position, cnn, out hit, 1.2f, 1 << 18) && axeButton.activeSelf) // Tree == 18
+        else if (Physics.Raycast(cam.position, forward, out hit, 1.2f, 1 << 18) && axeButton.activeSelf) // Tree == 18
         {
             if (hit.transform.tag == "Tree")
             {
@@ -1250,8 +1250,8 @@ public class Inventory : MonoBehaviour
         {
             if (ProtectedPrefs.HasKey("ItemsPanelSlot" + i) && itemPanel.GetChild(i).childCount == 0)
             {
-                GameObject gm = Instantiate(itemsPrefabs[ProtectedPrefs.GetInt("ItemsPanelSlot" + i)], Vector2.zero, Quaternion.identity);
-                gm.transform.SetParent(itemPanel.GetChild(i));
+                GameObject item = Instantiate(itemsPrefabs[ProtectedPrefs.GetInt("ItemsPanelSlot" + i)], Vector2.zero, Quaternion.identity);
+                item.transform.SetParent(itemPanel.GetChild(i));
             }
         }
     }

@@ -46,8 +46,8 @@ public class PalmTree : MonoBehaviour {
 			{
 				// Partly grown trees resume at the saved scale. With no saved value, the prefab
 				// keeps its own scale.
-				float num = ProtectedPrefs.GetFloat("Tree" + transform.parent.position);
-				transform.localScale = new Vector3(num,num,num);
+				float scale = ProtectedPrefs.GetFloat("Tree" + transform.parent.position);
+				transform.localScale = new Vector3(scale,scale,scale);
 				isCompleted = false;
 			}
 		}

@@ -9,13 +9,13 @@ public class Portal : MonoBehaviour {
 	/// </summary>
 	public bool islandPortal = false;
 	private Transform spawn;
-	private GameObject go;
+	private GameObject island;
 
     //初始化
     void Awake () 
 	{
 		//读取小岛
-		go = GameObject.FindGameObjectWithTag("Island");
+		island = GameObject.FindGameObjectWithTag("Island");
 	}
 
     //启用
@@ -52,7 +52,7 @@ public class Portal : MonoBehaviour {
 		if(islandPortal)
 			return;
 
-		if(go != null)
-			go.transform.GetChild(0).gameObject.SetActive(false);
+		if(island != null)
+			island.transform.GetChild(0).gameObject.SetActive(false);
 	}
 }
